@@ -6,8 +6,8 @@ using System.Collections.Generic;
 
 public class PHP : MonoBehaviour {
 	public Codes codeAcess;
-	readonly string codeURL = "http://203.0.113.10/JogoDBZ/redeemCode.php?"; // string for ip to web site
-	readonly string codePersonagemURL = "http://203.0.113.10/JogoDBZ/redeemPersonagem.php?";
+	public string codeURL = "http://203.0.113.10/JogoDBZ/redeemCode.php?"; // string for ip to web site
+	public string codePersonagemURL = "http://203.0.113.10/JogoDBZ/redeemPersonagem.php?";
 	string codeType = string.Empty;
 
 	public void InsertCode(string code){

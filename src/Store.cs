@@ -246,10 +246,11 @@ public class Store : MonoBehaviour
             Dinheiro currentDinheiro = StaticComponents.instance.dinheiroManager.GetDinheiro("Diamante Vermelho");
             if (currentDinheiro.dinheiroValue >= upgrade.upgradeCostValue)
             {
+                // The price shown is the price paid; it is read before the level (and so the next
+                // price) goes up.
+                int upgradeCost = upgrade.upgradeCostValue;
                 LojaComponents.instance.upgradeAttributes.SetCharacterUpgradeInfo(upgrade, characterSelectedIDMenu, characterAlternativeIDMenu);
-                // The amount charged is 10 less than the affordability check: a cost of 50
-                // requires 50 but deducts 40.
-                currentDinheiro.Pagar(upgrade.upgradeCostValue - 10);
+                currentDinheiro.Pagar(upgradeCost);
             }
             else
             {

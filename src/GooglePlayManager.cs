@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using System;
 using GooglePlayGames.BasicApi.Multiplayer;
 
-public class GooglePlay : MonoBehaviour
+public class GooglePlayManager : MonoBehaviour
 {
 
     public Text loginFeedback;
@@ -36,5 +36,13 @@ public class GooglePlay : MonoBehaviour
     public void OpenRanking()
     {
         Social.ShowLeaderboardUI();
+    }
+
+    public static void SetGooglePlayScore(string leaderboardID, int score)
+    {
+        Social.ReportScore(score, leaderboardID, (bool success) =>
+        {
+            print(success ? "Score reported: " + score : "Score not reported");
+        });
     }
 }

@@ -1,0 +1,11 @@
+/// <summary>
+/// The game modes a room can have.
+/// </summary>
+public enum GameType
+{
+    Iniciante,
+    DeathMatch,
+    TeamMatch,
+    Deuses,
+    Vilao
+}
