@@ -95,6 +95,9 @@ public class NetworkClient : uLink.MonoBehaviour {
 	[UnityEngine.RPC]
 	void uLink_ConnectedToRoom(int roomID, int roomMap, string gameMode){
 		print("Connected to Room");
+		// A joined room's map, mode and flight come from the server and the room list, as CriarSala sets them for a new one.
+		RoomProps room = roomList.Find(x => x.groupID == roomID);
+		StaticComponents.instance.roomConfig.SetRoomConfig(roomMap, gameMode, room != null ? room.roomCanFly : StaticComponents.instance.roomConfig.roomCanFly);
 		Application.LoadLevel(3);
 	}
 

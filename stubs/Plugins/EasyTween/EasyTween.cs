@@ -15,6 +15,8 @@ public class EasyTween : MonoBehaviour
 
     public void OpenCloseObjectAnimation()
     {
+        // A new toggle replaces one still running (its callback no longer applies).
+        StopAllCoroutines();
         isOpen = !isOpen;
         if (isOpen && target != null)
         {
