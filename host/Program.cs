@@ -123,10 +123,11 @@ namespace Host
         /// <summary>Runs one command; returns the game time to wait before the next one.</summary>
         double Command(string line)
         {
-            if (line == string.Empty || line.StartsWith("#")) return 0;
+            if (line == string.Empty) return 0;
+            output("> " + line);
+            if (line.StartsWith("#")) return 0;
             string[] words = line.Split(' ');
             string rest = line.Contains(' ') ? line.Substring(line.IndexOf(' ') + 1) : string.Empty;
-            output("> " + line);
             switch (words[0])
             {
                 case "click":

@@ -10,6 +10,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using GameServer;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -50,8 +51,9 @@ namespace Tests
             return new Host.Settings { gamePort = ServerSettings.gamePort, webPort = ServerSettings.webPort, prefsFile = prefs ?? Prefs };
         }
 
-        /// <summary>Runs the game in this process with the commands, and returns all it printed.</summary>
-        public string Run(string commands, Action<Host.Settings> configure = null)
+        /// <summary>Runs the game in this process with the commands, and returns all it printed; a comment line
+        /// ("# ...") runs the hook there, in the game's frame loop.</summary>
+        public string Run(string commands, Action<Host.Settings> configure = null, Action hook = null)
         {
             Host.Settings settings = Client();
             configure?.Invoke(settings);
@@ -59,7 +61,11 @@ namespace Tests
             foreach (string line in commands.Split('\n')) queue.Add(line.Trim());
             queue.CompleteAdding();
             var text = new StringBuilder();
-            new Host.Game(settings, line => { lock (text) text.AppendLine(line); }).Run(queue);
+            new Host.Game(settings, line =>
+            {
+                lock (text) text.AppendLine(line);
+                if (line.StartsWith("> #")) hook?.Invoke();
+            }).Run(queue);
             return text.ToString();
         }
 
@@ -83,10 +89,59 @@ namespace Tests
             return p;
         }
 
+        /// <summary>Writes the prefs a player already has.</summary>
+        public void Seed(string json) { File.WriteAllText(Prefs, json); }
+
+        public string PrefsText { get { return File.ReadAllText(Prefs); } }
+
+        public static string Connect(string name) { return "wait 1.2\ntype PlayerName " + name + "\nclick Conectar\nwait 1\n"; }
+
         public void Dispose()
         {
             Server.Stop();
             foreach (string f in files) File.Delete(f);
         }
+    }
+
+    /// <summary>Another player's connection, speaking the server's protocol directly.</summary>
+    public sealed class Raw : IDisposable
+    {
+        readonly TcpClient tcp = new TcpClient();
+        readonly StreamWriter writer;
+        public readonly List<JObject> Received = new List<JObject>();
+
+        public Raw(Play play, string name)
+        {
+            tcp.Connect(IPAddress.Loopback, play.ServerSettings.gamePort);
+            writer = new StreamWriter(tcp.GetStream()) { AutoFlush = true, NewLine = "\n" };
+            StreamReader reader = new StreamReader(tcp.GetStream());
+            new System.Threading.Thread(() =>
+            {
+                try { string line; while ((line = reader.ReadLine()) != null) lock (Received) Received.Add(JObject.Parse(line)); }
+                catch (Exception) { }
+            }) { IsBackground = true }.Start();
+            Send(new JObject { ["t"] = "connect", ["loginData"] = new JArray(play.ServerSettings.gameVersion, name) });
+        }
+
+        void Send(JObject m) { writer.WriteLine(m.ToString(Newtonsoft.Json.Formatting.None)); }
+
+        public Raw Rpc(int view, string name, params object[] args)
+        {
+            Send(new JObject { ["t"] = "rpc", ["view"] = view, ["name"] = name, ["args"] = JArray.FromObject(args) });
+            System.Threading.Thread.Sleep(100);
+            return this;
+        }
+
+        public Raw Room(string name, string password = "", string mode = "Death Match", int map = 0, int players = 2, bool fly = true, bool gadgets = false)
+        {
+            return Rpc(1, "CreateRoom", name, password, map, players, mode, fly, gadgets);
+        }
+
+        public List<JObject> Rpcs(string name)
+        {
+            lock (Received) return Received.Where(m => (string)m["name"] == name).ToList();
+        }
+
+        public void Dispose() { tcp.Close(); }
     }
 }
