@@ -167,5 +167,126 @@ namespace Tests
             Assert.Contains("text Chat10: <color=#3399FF>Caio</color>: linha 10", output);
             Assert.Equal(11, GameComponents.instance.chat.messageListGlobal.Count);
         }
+    
+        [Fact]
+        public void CodesPayOnceUnlockFightersAndOpenTheAdminPanel()
+        {
+            using Play play = new Play();
+            string output = play.Run(Play.Connect("Ana") + "type Codigo aaaaSTARTFACE\nclick AplicarCodigo\nshow\nclick AplicarCodigo\nshow\n"
+                + "type Codigo a1000gold\nclick AplicarCodigo\nwait 0.5\nshow\ntype Codigo c20saph\nclick AplicarCodigo\nwait 0.5\nshow\n"
+                + "type Codigo pfighter11\nclick AplicarCodigo\nwait 0.5\ntype Codigo A1000GOLD\nclick AplicarCodigo\nshow\n"
+                + "type Codigo xyz1\nclick AplicarCodigo\nshow\ntype Codigo ADMIN_CODE_PLACEHOLDER\nclick AplicarCodigo\nwait 0.5\nshow");
+            Assert.Contains("text CodigoFeedback: You got 3000 coins!", output);
+            Assert.Contains("text CodigoFeedback: Invalid Code", output);
+            Assert.Contains("text CodigoFeedback: Nice! You got + 1000 Diamante Amarelo", output);
+            Assert.Contains("text CodigoFeedback: Nice! You got + 20 Diamante Azul", output);
+            Assert.Contains("text CodigoFeedback: Code used!", output);
+            Assert.Contains("text CodigoFeedback: Code Invalid", output);
+            Assert.Contains("money: Diamante Amarelo 4000, Diamante Vermelho 0, Diamante Azul 20", output);
+            Assert.Contains("\"PersonagemLiberado11\":1", play.PrefsText);
+            Assert.Contains("buttons: IrCriarSala, IrListaSalas, SalaAleatoria, LojaLobby, VoltarLobby, Opcoes, AplicarCodigo, EventoMoedas2", output);
+        }
+
+        [Fact]
+        public void CodeUsedOnTheServerPaysNothingAndAForeignBundleIsACheat()
+        {
+            using Play play = new Play();
+            play.Run(Play.Connect("Ana") + "type Codigo a1000gold\nclick AplicarCodigo\nwait 0.5", null);
+            play.Seed("{\"playerName\":\"Ana\"}");
+            string again = play.Run(Play.Connect("Ana") + "type Codigo a1000gold\nclick AplicarCodigo\nwait 0.5\nshow");
+            Assert.Contains("text CodigoFeedback: Code Invalid", again);
+            Assert.Contains("money: Diamante Amarelo 0", again);
+
+            play.Seed("{\"playerName\":\"Ana\",\"@$Q$@\":500}");
+            string cheat = play.Run(Play.Connect("Ana") + "type Codigo a1000gold\nclick AplicarCodigo\nwait 0.5\nshow", s => s.bundleIdentifier = "com.other.copy");
+            Assert.Contains("Application.Quit", cheat);
+            Assert.Equal("{}", play.PrefsText);
+        }
+
+        [Fact]
+        public void OptionsMuteIsKeptAndButtonsPlayTheirSound()
+        {
+            using Play play = new Play();
+            play.Run("wait 1.2\nclick Opcoes\nwait 0.5\ntoggle Musica off\nwait 0.2");
+            Assert.Equal(0, AudioListener.volume);
+            Assert.Equal("Botao", StaticComponents.instance.soundManager.audioSource.lastOneShot.name);
+            string again = play.Run("wait 1.2\nclick Opcoes\nwait 0.5\nshow\ntoggle Musica on");
+            Assert.Contains("toggle Musica: off", again);
+            Assert.Equal(1, AudioListener.volume);
+            Assert.Contains("\"IsMuteSound\":1", play.PrefsText);
+        }
+
+        [Fact]
+        public void LanguageRewritesTextsAndErrorsFollowItAfterARestart()
+        {
+            string prefs;
+            using (Play play = new Play())
+            {
+                string output = play.Run("wait 1.2\nclick Opcoes\nwait 0.5\nclick Portugues\nshow");
+                Assert.Contains("text Titulo: Digite seu nome", output);
+                prefs = play.PrefsText;
+            }
+            using Play old = new Play(s => s.gameVersion = "2.0");
+            old.Seed(prefs);
+            string again = old.Run(Play.Connect("Ana") + "show");
+            Assert.Contains("text Titulo: Digite seu nome", again);
+            Assert.Contains("text TextoErro: Atualize o seu jogo", again);
+        }
+
+        [Fact]
+        public void MenusSwitchThroughTheTweenChain()
+        {
+            using Play play = new Play();
+            play.Run(Play.Connect("Ana") + "click IrCriarSala\nwait 0.6\nclick VoltarCriar\nwait 0.6\nclick VoltarLobby\nwait 0.6");
+            CanvasGroup[] menus = GameComponents.instance.configuracaoMenu.Menus;
+            Assert.Equal(new[] { false, false, true, false }, menus.Select(m => m.gameObject.activeSelf && m.interactable).ToArray());
+            Assert.False(AndroidAppodealClient.BannerShown);
+
+            string shop = play.Run("wait 1.2\nclick Loja\nwait 1\nshow\nclick VoltarMenu\nwait 1\nshow");
+            Assert.Contains("scene 2 Loja", shop);
+            Assert.Contains("scene 1 Menu", shop.Substring(shop.IndexOf("scene 2 Loja")));
+        }
+
+        [Fact]
+        public void LostServerShowsTheDisconnectPopupThenTheFirstMenu()
+        {
+            using Play play = new Play();
+            string output = play.Run(Play.Connect("Ana") + "# stop\nwait 0.5\nshow\nclick OkDesconectado\nwait 1\nshow", null, () => play.Server.Stop());
+            Assert.Contains("text TextoDesconectado: Disconnected from the server", output);
+            Assert.Contains("buttons: Conectar", output.Substring(output.LastIndexOf("scene 1 Menu")));
+            Assert.False(StaticComponents.instance.networkClient.isConnected);
+        }
+
+        [Fact]
+        public void SignInAtStartAndTheRankingShowsTheBoard()
+        {
+            using Play play = new Play();
+            string output = play.Run("wait 1.2\nclick Ranking");
+            Assert.Contains("local-", output);
+            Assert.Contains("Leaderboard", output);
+        }
+
+        [Fact]
+        public void BannerShowsInMenusAndHidesInTheLobby()
+        {
+            using Play play = new Play();
+            string output = play.Run(Play.Connect("Ana") + "wait 0.5");
+            Assert.Contains("Ads: banner shown", output);
+            Assert.Contains("Ads: banner hidden", output.Substring(output.IndexOf("Conectado com sucesso")));
+            Assert.False(AndroidAppodealClient.BannerShown);
+        }
+
+        [Fact]
+        public void CoinEventReachesEveryPlayerAndServerInfoIsPrinted()
+        {
+            using Play play = new Play();
+            using Raw other = new Raw(play, "Caio");
+            string output = play.Run(Play.Connect("Ana") + "type Codigo ADMIN_CODE_PLACEHOLDER\nclick AplicarCodigo\nwait 0.5\nclick EventoMoedas2\nwait 0.5\npress F5\npress F6\nwait 0.5");
+            Assert.Equal(2, StaticComponents.instance.configuracaoBase.coinRate);
+            Assert.Equal(2, (int)other.Rpcs("CoinEventFeedback").Last()["args"][0]);
+            Assert.Contains("Player Count: 2", output);
+            Assert.Contains("Room Count: 0", output);
+            Assert.Contains("Players: Caio, Ana", output);
+        }
     }
 }
