@@ -232,7 +232,7 @@ namespace Host
             map.instantiateMapPos = Vector3.zero;
 
             GameObject root = Obj("Mapa " + name);
-            Solid("Chao", root.transform, 0, -0.5f, 40, 1, GroundLayer);
+            Solid("Chao", root.transform, -5, -0.5f, 50, 1, GroundLayer);
             Solid("Plataforma", root.transform, 6, 3, 4, 0.5f, GroundLayer);
             Solid("Abismo", root.transform, 30, -6, 20, 1, DeathLayer);
             Solid("Retorno", root.transform, -25, 5, 1, 20, ReturnLayer);

@@ -402,7 +402,7 @@ namespace GameServer
                         {
                             id = nextView++, owner = 0, room = room, ownerPrefab = settings.gadgetPrefab, proxyPrefab = settings.gadgetPrefab,
                             data = new JArray(kind), gadget = true,
-                            pos = new JObject { ["x"] = settings.spawnX + (float)random.NextDouble() * 4, ["y"] = settings.spawnY - 8, ["z"] = 0 }
+                            pos = new JObject { ["x"] = settings.spawnX + 2, ["y"] = settings.spawnY - 8, ["z"] = 0 }
                         };
                         views[gadget.id] = gadget;
                         foreach (Client c in InArena(room)) SendInstantiate(c, gadget);
