@@ -52,8 +52,8 @@ namespace Tests
         }
 
         /// <summary>Runs the game in this process with the commands, and returns all it printed; a comment line
-        /// ("# ...") runs the hook there, in the game's frame loop.</summary>
-        public string Run(string commands, Action<Host.Settings> configure = null, Action hook = null)
+        /// ("# name") runs the hook with that name there, in the game's frame loop.</summary>
+        public string Run(string commands, Action<Host.Settings> configure = null, Action<string> hook = null)
         {
             Host.Settings settings = Client();
             configure?.Invoke(settings);
@@ -64,7 +64,7 @@ namespace Tests
             new Host.Game(settings, line =>
             {
                 lock (text) text.AppendLine(line);
-                if (line.StartsWith("> #")) hook?.Invoke();
+                if (line.StartsWith("> #")) hook?.Invoke(line.Substring(3).Trim());
             }).Run(queue);
             return text.ToString();
         }

@@ -102,7 +102,7 @@ namespace Tests
             using Play play = new Play();
             using Raw watcher = new Raw(play, "Caio");
             string output = play.Run(Play.Connect("Ana") + "click IrCriarSala\nwait 0.6\ntype NomeSala Minha Sala\ntype SenhaSala 12\n"
-                + "click ProximoMapa\nclick AdicionarPlayer\ntoggle Voar off\ntoggle Gadgets on\nclick Criar\nwait 1.5\nshow\n# list", null, () => watcher.Rpc(1, "ServerList"));
+                + "click ProximoMapa\nclick AdicionarPlayer\ntoggle Voar off\ntoggle Gadgets on\nclick Criar\nwait 1.5\nshow\n# list", null, _ => watcher.Rpc(1, "ServerList"));
             Assert.Contains("scene 3 Playground", output);
             Assert.False(StaticComponents.instance.roomConfig.roomCanFly);
             Assert.Equal("Deserto", ArenaComponents.instance.arenaConfig.map.mapName);
@@ -134,7 +134,7 @@ namespace Tests
             Raw leaving = new Raw(play, "Saiu");
             leaving.Room("Vazia");
             string output = play.Run(Play.Connect("Ana") + "click IrListaSalas\nwait 1\nshow\nclick Sala0\nwait 0.5\nshow\nclick FecharErro\nwait 0.5\n"
-                + "# leave\nclick Sala1\nwait 0.5\nshow", null, () => leaving.Dispose());
+                + "# leave\nclick Sala1\nwait 0.5\nshow", null, _ => leaving.Dispose());
             Assert.Contains("text TextoErro: The room is full.", output);
             Assert.Contains("text TextoErro: The room no longer exists.", output);
         }
@@ -159,7 +159,7 @@ namespace Tests
             using Play play = new Play();
             using Raw other = new Raw(play, "Caio");
             string output = play.Run(Play.Connect("Ana") + "type ChatGlobal oi\nclick EnviarChat\ntype ChatGlobal ola pessoal\nclick EnviarChat\nclick EnviarChat\nwait 0.5\nshow\n"
-                + "# send\nwait 1\nshow", null, () => { for (int i = 0; i < 11; i++) other.Rpc(2, "Message", "1.0", "Caio", "linha " + i, 2); });
+                + "# send\nwait 1\nshow", null, _ => { for (int i = 0; i < 11; i++) other.Rpc(2, "Message", "1.0", "Caio", "linha " + i, 2); });
             Assert.Contains("button EnviarChat is not interactable", output);
             Assert.Contains("text Chat0: <color=#FFFFFF>Ana</color>: ola pessoal", output);
             Assert.Single(other.Rpcs("Message"), m => (string)m["args"][2] == "ola pessoal");
@@ -251,7 +251,7 @@ namespace Tests
         public void LostServerShowsTheDisconnectPopupThenTheFirstMenu()
         {
             using Play play = new Play();
-            string output = play.Run(Play.Connect("Ana") + "# stop\nwait 0.5\nshow\nclick OkDesconectado\nwait 1\nshow", null, () => play.Server.Stop());
+            string output = play.Run(Play.Connect("Ana") + "# stop\nwait 0.5\nshow\nclick OkDesconectado\nwait 1\nshow", null, _ => play.Server.Stop());
             Assert.Contains("text TextoDesconectado: Disconnected from the server", output);
             Assert.Contains("buttons: Conectar", output.Substring(output.LastIndexOf("scene 1 Menu")));
             Assert.False(StaticComponents.instance.networkClient.isConnected);

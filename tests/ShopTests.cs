@@ -62,7 +62,7 @@ namespace Tests
             using Play play = new Play();
             play.Seed("{\"@$Q$@\":1000}");
             string output = play.Run(Open + "click StoreProximo\n# tamper\nclick StoreComprar\nwait 0.2", null,
-                () => StaticComponents.instance.dinheiroManager.GetDinheiro("Diamante Amarelo").dinheiroValue = 99999);
+                _ => StaticComponents.instance.dinheiroManager.GetDinheiro("Diamante Amarelo").dinheiroValue = 99999);
             Assert.Contains("Cheat detected", output);
             Assert.Equal("{}", play.PrefsText);
 

@@ -1,0 +1,124 @@
+// Arena: enter, controls, combat between two players, gadgets, chat and log, other fighters, pause and
+// leave, camera, lost connection, map pieces (A1-A10).
+using System.Diagnostics;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    public class ArenaTests
+    {
+        const string Owns1 = "\"Transformacao00\":1,\"PlayerProperties\":\"{\\\"C\\\":0,\\\"A\\\":0,\\\"T\\\":1,\\\"Cr\\\":2,\\\"AT\\\":{\\\"DA\\\":0.5,\\\"DE\\\":0.0,\\\"KI\\\":0.0,\\\"KIB\\\":0.0}}\"";
+
+        /// <summary>Connects, creates a room (extra commands set it up) and spawns the fighter.</summary>
+        static string Enter(string name, string setup = "", bool play = true)
+        {
+            return Play.Connect(name) + "click IrCriarSala\nwait 0.6\ntype NomeSala Arena de " + name + "\n" + setup + "click Criar\nwait 1.5\n" + (play ? "click Play\nwait 1.5\n" : "");
+        }
+
+        static string Join(string name, float after) { return Play.Connect(name) + "wait " + after + "\nclick SalaAleatoria\nwait 1.5\nclick Play\nwait 1.5\n"; }
+
+        static GameObject Find(string name) { return Engine.SceneObjects().FirstOrDefault(o => o.name == name); }
+
+        static string Finish(Process other)
+        {
+            string text = other.StandardOutput.ReadToEnd();
+            other.WaitForExit();
+            return text;
+        }
+
+        [Fact]
+        public void EnteringShowsTheMapAndPlaySpawnsTheFighter()
+        {
+            using Play play = new Play();
+            play.Seed("{" + Owns1 + "}");
+            using Raw other = new Raw(play, "Caio");
+            string output = play.Run(Enter("Ana", "click ProximoModo\nclick ProximoMapa\n", false) + "show\nclick Play\nshow\nwait 1.5\nshow");
+            Assert.Contains("text PlayTexto: Tap to respaw..", output);
+            Assert.Contains("text PlayTexto: Respawning..", output);
+            Assert.Contains("text PlacarTimeA: 0", output);
+            Assert.Contains("fighter Ana at (-4.61, 0.50, 0.00)", output);
+            Assert.NotNull(Find("Mapa Deserto(Clone)"));
+            Assert.Equal(8, ArenaComponents.instance.playerCamera.limit);
+            Assert.Equal("Deserto Fundo", ArenaComponents.instance.arenaConfig.background.sprite.name);
+            PlayerComponents fighter = Player.instance.GetComponent<PlayerComponents>();
+            Assert.Equal(12, fighter.gameObject.layer);
+            Assert.Equal(Color.green, fighter.playerNameText[1].color);
+            Assert.Equal("Kaio Face", ArenaComponents.instance.hud.characterFace.sprite.name);
+            Assert.Equal(10.5f, fighter.attributesTotal.totalDamage, 3);
+            Assert.Equal(4, Player.instance.moveSpeed);
+            Assert.Equal(2, fighter.rb.gravityScale);
+            Assert.True(Find("TelaJogo").activeSelf);
+            Assert.False(AppodealAds.Unity.Android.AndroidAppodealClient.BannerShown);
+        }
+
+        [Fact]
+        public void KeysAndTouchPadMoveJumpAndFly()
+        {
+            using Play play = new Play();
+            play.Seed("{}");
+            var at = new System.Collections.Generic.Dictionary<string, Vector3>();
+            var facing = new System.Collections.Generic.Dictionary<string, float>();
+            System.Action<string> look = name =>
+            {
+                at[name] = Player.instance.transform.position;
+                facing[name] = Player.instance.playerConfig.animationObj.localScale.x;
+            };
+            const string fly = "key O down\nwait 2\nkey O up\nwait 0.1\npress Space\nwait 0.05\npress Space\nwait 0.05\npress Space\nwait 1\n# flying\n";
+            string output = play.Run(Enter("Ana") + "# start\nkey D down\nwait 0.5\nkey D up\nwait 0.1\n# right\nkey A down\nwait 0.2\nkey A up\nwait 0.1\n# left\n"
+                + "touch Right\nwait 0.5\ntouch ALT-Right\nwait 0.1\n# touch\npress Space\nwait 0.3\n# jump\nshow\npress Space\nwait 0.3\n# double\nshow\nwait 1.5\n"
+                + fly + "touch ALT-Jump\nwait 2\n# landed", null, name => { look(name); if (name == "flying") Assert.True(Player.instance.isFly); });
+            Assert.InRange(at["right"].x - at["start"].x, 1.8f, 2.4f);
+            Assert.Equal(1, facing["right"]);
+            Assert.True(at["left"].x < at["right"].x);
+            Assert.Equal(-1, facing["left"]);
+            Assert.InRange(at["touch"].x - at["left"].x, 1.8f, 2.4f);
+            Assert.Equal(1, facing["touch"]);
+            Assert.True(at["jump"].y > 1.5f);
+            Assert.True(at["double"].y > at["jump"].y);
+            Assert.Contains("animation Double Jump", output);
+            Assert.True(at["flying"].y > 3f);
+            Assert.Equal(0.5f, at["landed"].y, 2);
+
+            play.Run(Enter("Ana", "toggle Voar off\n") + fly, null, name => Assert.False(Player.instance.isFly));
+        }
+
+        [Fact]
+        public void EnergizeFillsTheBarsAndTransformationsStayWithinWhatWasBought()
+        {
+            using Play play = new Play();
+            play.Seed("{" + Owns1 + "}");
+            string output = play.Run(Enter("Ana") + "click Transformar\nkey O down\nwait 3\nshow\nkey O up\nwait 0.1\nclick Transformar\nwait 0.5\nshow\n"
+                + "key O down\nwait 3\nkey O up\nwait 0.1\nshow\nclick Destransformar\nwait 0.5\nshow");
+            string[] shows = output.Split("> show").Skip(1).ToArray();
+            Assert.Contains("button Transformar is not interactable", output);
+            Assert.Contains("bar ST: 10/10", shows[0]);
+            Assert.Contains("bar KI: 6", shows[0]);
+            Assert.Contains("animation Energizando", shows[0]);
+            Assert.Contains("character Kaio Super", shows[1]);
+            Assert.Contains("buttons: Destransformar", shows[1]);
+            Assert.Contains("bar ST: 0/10", shows[2]);
+            Assert.Contains("buttons: Destransformar", shows[2]);
+            Assert.Contains("character Kaio\n", shows[3].Replace("\r", ""));
+        }
+
+        [Fact]
+        public void SpecialsSpendKiAndKeepTheirCooldownAndGroundRules()
+        {
+            using Play play = new Play();
+            play.Seed("{}");
+            var seen = new System.Collections.Generic.Dictionary<string, int[]>();
+            string output = play.Run(Enter("Ana") + "press Q\nwait 0.5\n# none\nkey O down\nwait 4\nkey O up\nwait 0.1\npress R\nwait 0.2\n# blast\n"
+                + "press Q\nwait 1.2\npress Q\nwait 0.4\n# onda\nwait 1.5\npress Space\nwait 0.1\npress Q\nwait 0.4\n# air\nshow", null, name =>
+                seen[name] = new[] { Engine.SceneObjects().Count(o => o.name == "KiBlast(Clone)"), Engine.SceneObjects().Count(o => o.name == "Onda(Clone)") });
+            Assert.Equal(new[] { 0, 0 }, seen["none"]);
+            Assert.Equal(new[] { 1, 0 }, seen["blast"]);
+            Assert.Equal(1, seen["onda"][1]);
+            Assert.Equal(0, seen["air"][1]);
+            Assert.Contains("Delay Especial", output);
+            Assert.Contains("bar KI: 4.04/10", output);
+        }
+    }
+}
