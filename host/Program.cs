@@ -192,7 +192,7 @@ namespace Host
             foreach (Slider bar in Active<Slider>()) Say("  bar " + bar.name + ": " + bar.value.ToString("0.##", CultureInfo.InvariantCulture) + "/" + bar.maxValue);
             foreach (PlayerComponents fighter in Active<PlayerComponents>())
                 Say("  fighter " + fighter.name + (fighter.isProxy ? " (other)" : string.Empty) + " at " + fighter.transform.position
-                    + " facing " + fighter.GetAnimationObj().localScale.x + " animation " + fighter.GetAnimation() + " life " + fighter.GetLife().ToString("0.##", CultureInfo.InvariantCulture)
+                    + " facing " + fighter.GetAnimationObj().localScale.x + " animation " + fighter.GetAnimation() + " life " + fighter.life.lifeBar.localScale.x.ToString("0.##", CultureInfo.InvariantCulture)
                     + " character " + (fighter.currentCharacter != null ? fighter.currentCharacter.characterName : string.Empty));
             if (StaticComponents.instance != null)
                 Say("  money: " + string.Join(", ", StaticComponents.instance.dinheiroManager.dinheiroList.Select(d => d.dinheiroName + " " + (int)d.dinheiroValue)));

@@ -120,5 +120,48 @@ namespace Tests
             Assert.Contains("Delay Especial", output);
             Assert.Contains("bar KI: 4.04/10", output);
         }
+    
+        [Fact]
+        public void SpecialsOfOnePlayerKillTheOtherWhoSeesTheDeathScreenAndRespawns()
+        {
+            using Play play = new Play();
+            play.Seed("{" + Owns1 + "}");
+            Process other = play.Other(Join("Bruno", 4) + "key D down\nwait 0.5\nkey D up\nwait 14\nshow\nclick Play\nwait 2\nshow\n");
+            float lifeSeen = -1;
+            string output = play.Run(Enter("Ana", "click ProximoModo\n") + "wait 6\nkey O down\nwait 6\nkey O up\nwait 0.1\npress Q\nwait 1.6\npress Q\nwait 1.2\n# hit\nwait 0.4\n"
+                + "press Q\nwait 3\nshow\nkey Escape down\nwait 0.1\nkey Escape up\nwait 0.5\nclick Abandonar\nwait 1.5\nshow", null,
+                _ => lifeSeen = Engine.SceneObjects().Select(o => o.GetComponent<PlayerComponents>()).First(p => p != null && p.isProxy).life.lifeBar.localScale.x);
+            string victim = Finish(other);
+
+            Assert.Equal(0.2f, lifeSeen, 2);
+            Assert.Contains("text Log0: <color=#3399FF>Ana</color><color=#a52a2aff> Defeated </color><color=#FFFFFF>Bruno</color>", output);
+            Assert.Contains("text PlacarTimeA: 1", output);
+            Assert.Contains("Derrou Inimigo", output);
+            Assert.Contains("Score reported: 1", output);
+            Assert.Contains("money: Diamante Amarelo 10,", output);
+            Assert.Contains("scene 1 Menu", output);
+            Assert.Contains("Ads: interstitial shown", victim);
+            Assert.Contains("text PlayTexto: Tap to respaw..", victim);
+            Assert.Contains("text Log0: <color=#3399FF>Ana</color><color=#a52a2aff> Defeated </color><color=#FFFFFF>Bruno</color>", victim);
+            Assert.Contains("fighter Bruno at (-4.61, 0.50, 0.00)", victim);
+        }
+
+        [Fact]
+        public void DefeatStreakPaysMoreWithTheDoubleRewardAndRestartsAfterFour()
+        {
+            using Play play = new Play(s => s.coinRate = 5);
+            play.Seed("{}");
+            play.Run(Enter("Ana", "", false) + "# streak", null, _ =>
+            {
+                HUD hud = ArenaComponents.instance.hud;
+                StaticComponents.instance.others.SetGadget(3, null);
+                for (int i = 0; i < 5; i++) hud.DerrotouInimigo();
+            });
+            HUD done = ArenaComponents.instance.hud;
+            Assert.Equal(5, (int)done.totalKillCount);
+            Assert.Equal(0, done.recompensaExtra);
+            Assert.Equal((10 + 10) + (20 + 10) + (30 + 10) + (50 + 10) + 10, (int)StaticComponents.instance.dinheiroManager.GetDinheiro("Diamante Amarelo").dinheiroAcumulado);
+            Assert.Equal("10", done.derrotouMoney.text);
+        }
     }
 }
