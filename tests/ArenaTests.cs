@@ -163,5 +163,99 @@ namespace Tests
             Assert.Equal((10 + 10) + (20 + 10) + (30 + 10) + (50 + 10) + 10, (int)StaticComponents.instance.dinheiroManager.GetDinheiro("Diamante Amarelo").dinheiroAcumulado);
             Assert.Equal("10", done.derrotouMoney.text);
         }
+    
+        /// <summary>Runs the check on every frame from the hook on (the other player acts on its own clock).</summary>
+        static void Watch(System.Action check) { Engine.BeforeUpdate += check; }
+
+        [Fact]
+        public void OtherFightersFollowTheOwnersStateAndShowTheirSpecials()
+        {
+            using Play play = new Play();
+            play.Seed("{}");
+            Process other = play.Other(Join("Bruno", 4) + "key A down\nwait 0.1\nkey A up\npress P\nwait 0.2\npress P\nwait 1\nkey O down\nwait 3\nkey O up\nwait 0.1\n"
+                + "click Transformar\nwait 0.5\npress R\nwait 0.5\nkey D down\nwait 7\nkey D up\nwait 2\n", "{" + Owns1 + "}");
+            bool turned = false, aura = false, super = false, special = false, faded = false;
+            float life = 1;
+            play.Run(Enter("Ana") + "# watch\nwait 26", null, _ => Watch(() =>
+            {
+                PlayerComponents proxy = Engine.SceneObjects().Select(o => o.GetComponent<PlayerComponents>()).FirstOrDefault(p => p != null && p.isProxy);
+                if (proxy != null)
+                {
+                    turned |= proxy.GetAnimationObj().localScale.x == -1;
+                    aura |= proxy.auraObj.activeSelf;
+                    super |= proxy.currentCharacter.characterName == "Kaio Super";
+                    faded |= proxy.gameObject.layer == 19;
+                }
+                special |= Engine.SceneObjects().Any(o => o.name == "KiBlast(Clone)" && o.transform.GetChild(0).tag == "ProxyEspecial");
+                if (Player.instance != null) life = Mathf.Min(life, Player.instance.GetComponent<PlayerComponents>().GetLife());
+            }));
+            Finish(other);
+            Assert.True(turned);
+            Assert.True(aura);
+            Assert.True(super);
+            Assert.True(special);
+            Assert.True(faded);
+            Assert.True(life < 1);
+        }
+
+        [Fact]
+        public void TouchingAGadgetGivesItsEffectAndLogsIt()
+        {
+            using Play play = new Play(s => { s.gadgetId = 2; s.gadgetInterval = 3; });
+            play.Seed("{" + Owns1 + "}");
+            string output = play.Run(Enter("Ana", "toggle Gadgets on\n") + "wait 1.5\nshow\nkey D down\nwait 0.5\nkey D up\nwait 0.5\nshow\n# gadgets", null, _ =>
+            {
+                Controller fighter = Player.instance;
+                fighter.playerConfig.playerComponentes.Damage(0.5f, "X", 9, 0, true);
+                StaticComponents.instance.others.SetGadget(0, fighter);
+                Assert.Equal(0.8f, fighter.playerConfig.playerComponentes.GetLife(), 2);
+                StaticComponents.instance.others.SetGadget(1, fighter);
+                Assert.Equal("Kaio Super", fighter.playerConfig.playerComponentes.currentCharacter.characterName);
+            });
+            Assert.Contains("text Log0: <color=#FFFF4D> Gadget Spawned</color>", output);
+            Assert.Contains("text Log1: <color=#3399FF>Ana</color><color=#A52AFF> Owned Gadget</color>", output);
+            Assert.Contains("bar KI: 5/10", output);
+            Assert.Null(Find("Gadget(Clone)"));
+
+        }
+
+        [Fact]
+        public void ArenaChatReachesTheRoomAndKeepsFiveChatAndFourLogLines()
+        {
+            using Play play = new Play();
+            using Raw other = new Raw(play, "Caio");
+            string output = play.Run(Enter("Ana", "", false) + "# join\ntype ChatArena ola sala\nclick EnviarChatArena\nwait 0.5\n# talk\nwait 1\nshow", null, name =>
+            {
+                if (name == "join") other.Rpc(1, "ConnectRoom", 1).Rpc(1, "JoinPlayerToGroup");
+                if (name != "talk") return;
+                for (int i = 0; i < 5; i++) other.Rpc(3, "UpdateChat", "Caio", "fala " + i, 1).Rpc(3, "Death", "Ana", 9, 0, 1);
+            });
+            Assert.Single(other.Rpcs("UpdateChat"), m => (string)m["args"][1] == "ola sala");
+            Assert.Contains("text ChatArena0: <color=#FF3333>Caio</color>: fala 0", output);
+            Assert.Contains("text ChatArena4: <color=#FF3333>Caio</color>: fala 4", output);
+            Assert.Contains("text Log3: <color=#FFFFFF>Ana</color><color=#a52a2aff> Defeated </color><color=#FF3333>Caio</color>", output);
+            Assert.Equal(5, ArenaComponents.instance.arenaChat.messageChatList.Count);
+            Assert.Equal(4, ArenaComponents.instance.arenaChat.messageList.Count);
+        }
+
+        [Fact]
+        public void EscapePausesOnceAndLeavingPaysTheMatchAndPlaysTheMenuMusic()
+        {
+            using Play play = new Play();
+            play.Seed("{}");
+            EasyTween pause = null;
+            string output = play.Run(Enter("Ana") + "press Escape\nwait 0.3\npress Escape\nwait 0.3\n# paused\nclick Continuar\nwait 0.3\npress Escape\nwait 0.3\n# again\n"
+                + "# coins\nclick Abandonar\npress Escape\n# left\nwait 1.5\nshow", null, name =>
+            {
+                pause = pause ?? ArenaComponents.instance.arenaConfig.pauseTween;
+                if (name == "paused" || name == "again") Assert.True(pause.isOpen);
+                if (name == "left") Assert.True(pause.isOpen);
+                if (name == "coins") StaticComponents.instance.dinheiroManager.GetDinheiro("Diamante Amarelo").AdicionarDinheiroAcumulado(25);
+                if (name == "left") Assert.Equal("Musica Menu", StaticComponents.instance.soundManager.audioSourceLoop.clip.name);
+            });
+            Assert.Contains("scene 1 Menu", output);
+            Assert.Contains("money: Diamante Amarelo 25,", output);
+            Assert.True(StaticComponents.instance.soundManager.audioSourceLoop.isPlaying);
+        }
     }
 }

@@ -70,9 +70,10 @@ namespace Tests
         }
 
         /// <summary>Starts a second game client as its own process, fed the commands.</summary>
-        public Process Other(string commands)
+        public Process Other(string commands, string prefsJson = "{}")
         {
             string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
+            File.WriteAllText(prefs, prefsJson);
             string script = Path.Combine(Path.GetTempPath(), "commands-" + Guid.NewGuid().ToString("N") + ".txt");
             File.WriteAllText(script, commands.Replace("\r", string.Empty));
             files.Add(prefs);
