@@ -173,6 +173,7 @@ public class PlayerComponents : MonoBehaviour {
 		UpdateName (_ownerName, character.gameMaster);
 		if (!isProxy) {
 			GetComponent<Player> ().moveSpeed = character.moveSpeed;
+			GetComponent<Player> ().playerConfig.character = character;
 			ArenaComponents.instance.hud.SetCharacterFace (character.characterFace);
 			GetComponent<Rigidbody2D> ().gravityScale = ArenaComponents.instance.arenaConfig.GetGravity();
 		}

@@ -257,5 +257,64 @@ namespace Tests
             Assert.Contains("money: Diamante Amarelo 25,", output);
             Assert.True(StaticComponents.instance.soundManager.audioSourceLoop.isPlaying);
         }
+    
+        [Fact]
+        public void CameraFollowsWithinTheLimitAndLetsGoInFreeZonesAndAtDeath()
+        {
+            using Play play = new Play();
+            play.Seed("{}");
+            float maxX = 0, tree = 1;
+            bool freed = false;
+            string output = play.Run(Enter("Ana") + "# watch\nkey A down\nwait 0.8\n# behind\nkey A up\nwait 0.3\nkey D down\nwait 5.5\n# zone\nwait 1\n# past\nwait 3\nkey D up\nwait 3\n# dead", null, name =>
+            {
+                PlayerCamera camera = ArenaComponents.instance.playerCamera;
+                SpriteRenderer arvore = Find("Arvore").GetComponent<SpriteRenderer>();
+                if (name == "watch") Watch(() => { maxX = Mathf.Max(maxX, camera.transform.position.x); freed |= !camera.follow; });
+                if (name == "behind") tree = arvore.color.a;
+                if (name == "zone") Assert.False(camera.follow);
+                if (name == "past") Assert.True(camera.follow);
+                if (name == "dead") Assert.False(camera.follow);
+            });
+            Assert.Equal(0.5f, tree);
+            Assert.Equal(1f, Find("Arvore").GetComponent<SpriteRenderer>().color.a);
+            Assert.Equal(6f, maxX);
+            Assert.True(freed);
+            Assert.Equal(-10f, ArenaComponents.instance.playerCamera.transform.position.z);
+        }
+
+        [Fact]
+        public void LostConnectionTakesTheArenaAndTheShopBackToTheMenu()
+        {
+            using (Play play = new Play())
+            {
+                string output = play.Run(Enter("Ana") + "# stop\nwait 1.5\nshow", null, _ => play.Server.Stop());
+                Assert.Contains("scene 1 Menu", output.Substring(output.IndexOf("# stop")));
+            }
+            using Play shop = new Play();
+            string fromShop = shop.Run(Play.Connect("Ana") + "click LojaLobby\nwait 1\nshow\n# stop\nwait 1.5\nshow", null, _ => shop.Server.Stop());
+            Assert.Contains("scene 2 Loja", fromShop);
+            Assert.Contains("scene 1 Menu", fromShop.Substring(fromShop.IndexOf("# stop")));
+        }
+
+        [Fact]
+        public void MapPiecesKillReturnBlinkAndSetTheirLooks()
+        {
+            using Play play = new Play();
+            play.Seed("{}");
+            bool blinkOn = false, blinkOff = false;
+            string output = play.Run(Enter("Ana") + "# watch\nkey A down\nwait 5.2\n# returned\nkey A up\nkey D down\nwait 7.5\nkey D up\nwait 1.5\nshow", null, name =>
+            {
+                MeshRenderer tile = Find("Tile Piscante").GetComponent<MeshRenderer>();
+                if (name == "watch") Watch(() => { blinkOn |= tile.enabled; blinkOff |= !tile.enabled; });
+                if (name != "returned") return;
+                Assert.True(Player.instance.transform.position.y > 2);
+                TrailRenderer trail = Find("Rastro").GetComponent<TrailRenderer>();
+                Assert.Equal(new[] { 20, 20 }, new[] { trail.sortingLayerID, trail.sortingOrder });
+            });
+            Assert.True(blinkOn && blinkOff);
+            Assert.Contains("text Log0: <color=#FFFFFF>Ana</color><color=#a52a2aff> Defeated </color><color=#FFFFFF>Ana</color>", output);
+            Assert.Contains("text PlayTexto: Tap to respaw..", output);
+            Assert.Equal(0.5f, Find("Agua").GetComponent<MeshRenderer>().material.GetColor("_Color").a);
+        }
     }
 }

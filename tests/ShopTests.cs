@@ -142,6 +142,7 @@ namespace Tests
             string output = play.Run(Play.Connect("Ana") + "click IrCriarSala\nwait 0.6\ntype NomeSala Viloes\nclick ProximoModo\nclick ProximoModo\nclick ProximoModo\nclick ProximoModo\nclick Criar\nwait 1.5\nclick Play\nwait 1.5\nshow");
             Assert.Contains("fighter Ana at", output);
             Assert.Contains("character Vega", output);
+            Assert.Equal("Vega", Player.instance.playerConfig.character.characterName);
 
             play.Run(Open + "click LojaAnterior\nclick LojaAlternativa\nclick LojaSelecionar", null);
             Assert.Equal(0, Saved(play).selectedCharacterID);

@@ -20,7 +20,7 @@ namespace UnityEngine
                  && t != typeof(MonoBehaviour); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(Fields))
-                    if (!f.IsNotSerialized) yield return f;
+                    if (!f.IsDefined(typeof(NonSerializedAttribute), false)) yield return f;
             }
         }
 
