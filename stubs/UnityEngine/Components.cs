@@ -30,12 +30,9 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, Color> colors = new Dictionary<string, Color> { { "_Color", Color.white } };
-        public Material() { }
-        public Material(Material source) { foreach (var kv in source.colors) colors[kv.Key] = kv.Value; }
         public bool HasProperty(string property) { return colors.ContainsKey(property); }
         public void SetColor(string property, Color color) { colors[property] = color; }
         public Color GetColor(string property) { return colors[property]; }
-        public Color color { get { return colors["_Color"]; } set { colors["_Color"] = value; } }
     }
 
     public class Renderer : Component
@@ -43,17 +40,10 @@ namespace UnityEngine
         public bool enabled = true;
         public int sortingLayerID;
         public int sortingOrder;
-        public Material sharedMaterial;
         [NonSerialized] Material own;
-        /// <summary>Reading it gives this renderer its own copy, as Unity does.</summary>
         public Material material
         {
-            get
-            {
-                if (own == null) own = sharedMaterial != null ? new Material(sharedMaterial) : new Material();
-                return own;
-            }
-            set { own = value; }
+            get { return own ?? (own = new Material()); }
         }
     }
     public class SpriteRenderer : Renderer
@@ -81,7 +71,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool mute;
-        public bool loop;
         [NonSerialized] public bool isPlaying;
         [NonSerialized] public AudioClip lastOneShot;
         public void Play() { isPlaying = clip != null; }
@@ -97,15 +86,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5;
-        public static Camera main
-        {
-            get
-            {
-                foreach (GameObject go in Engine.SceneObjects())
-                    if (go.tag == "MainCamera" && go.activeInHierarchy) return go.GetComponent<Camera>();
-                return null;
-            }
-        }
     }
 
     public static class Social

@@ -23,7 +23,6 @@ namespace UnityEngine
         public static float time;
         public static float deltaTime;
         public static float fixedDeltaTime = 0.02f;
-        public static int frameCount;
     }
 
     public static class Debug
@@ -55,7 +54,6 @@ namespace UnityEngine
             foreach (KeyCode k in released) if (!pressed.Contains(k) && held.Remove(k)) up.Add(k);
             pressed.Clear(); released.Clear();
         }
-        internal static void EndFrame() { }
         internal static void ReleaseAll() { held.Clear(); down.Clear(); up.Clear(); pressed.Clear(); released.Clear(); }
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
@@ -120,16 +118,11 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Put(key, value); }
-        public static void SetFloat(string key, float value) { Put(key, value); }
         public static void SetString(string key, string value) { Put(key, value ?? string.Empty); }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue)
         {
             return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? (int)e.GetDouble() : defaultValue;
-        }
-        public static float GetFloat(string key, float defaultValue = 0)
-        {
-            return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? (float)e.GetDouble() : defaultValue;
         }
         public static string GetString(string key) { return GetString(key, string.Empty); }
         public static string GetString(string key, string defaultValue)
@@ -137,61 +130,45 @@ namespace UnityEngine
             return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue;
         }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
         public static void DeleteAll() { Values.Clear(); Save(); }
     }
 
     public static class Resources
     {
         public static Object Load(string path) { return Engine.LoadResource(path); }
-        public static T Load<T>(string path) where T : Object { return Engine.LoadResource(path) as T; }
     }
 
     public sealed class WWWForm
     {
         internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
         public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
     }
 
     /// <summary>An HTTP request that runs in the background; a coroutine that yields it resumes when it is done.</summary>
-    public sealed class WWW : YieldInstruction, IDisposable
+    public sealed class WWW : YieldInstruction
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(15) };
         readonly Task<string> request;
-        public string url { get; private set; }
-        public string error { get; private set; }
 
-        public WWW(string url)
-        {
-            this.url = url;
-            request = Fetch(() => client.GetAsync(url));
-        }
+        public WWW(string url) { request = Fetch(() => client.GetAsync(url)); }
 
-        public WWW(string url, WWWForm form)
-        {
-            this.url = url;
-            request = Fetch(() => client.PostAsync(url, new FormUrlEncodedContent(form.fields)));
-        }
+        public WWW(string url, WWWForm form) { request = Fetch(() => client.PostAsync(url, new FormUrlEncodedContent(form.fields))); }
 
-        async Task<string> Fetch(Func<Task<HttpResponseMessage>> send)
+        /// <summary>The reply's body; empty when the request fails.</summary>
+        static async Task<string> Fetch(Func<Task<HttpResponseMessage>> send)
         {
             try
             {
                 HttpResponseMessage response = await send().ConfigureAwait(false);
-                string body = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
-                if (!response.IsSuccessStatusCode) error = ((int)response.StatusCode) + " " + response.ReasonPhrase;
-                return body;
+                return await response.Content.ReadAsStringAsync().ConfigureAwait(false);
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                error = e.Message;
                 return string.Empty;
             }
         }
 
         public bool isDone { get { return request.IsCompleted; } }
         public string text { get { return request.Result; } }
-        public void Dispose() { }
     }
 }

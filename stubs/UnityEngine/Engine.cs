@@ -99,7 +99,6 @@ namespace UnityEngine
             Input.BeginFrame();
             Time.deltaTime = dt;
             Time.time += dt;
-            Time.frameCount++;
             CallStarts();
             fixedAccumulator += dt;
             while (fixedAccumulator >= Time.fixedDeltaTime)
@@ -119,7 +118,6 @@ namespace UnityEngine
             RunCoroutines(true);
             RunDestroys();
             if (pendingLevel >= 0) DoLoadLevel();
-            Input.EndFrame();
         }
 
         static IEnumerable<MonoBehaviour> LiveBehaviours()
@@ -224,8 +222,6 @@ namespace UnityEngine
             invokes.Add((owner, method, Time.time + time, rate));
         }
 
-        internal static void CancelInvokes(MonoBehaviour owner) { invokes.RemoveAll(i => i.owner == (object)owner); }
-
         static void RunInvokes()
         {
             for (int i = 0; i < invokes.Count; i++)
@@ -234,7 +230,6 @@ namespace UnityEngine
                 if (inv.owner.destroyed) { invokes.RemoveAt(i--); continue; }
                 if (Time.time + 1e-5f < inv.next || !inv.owner.isActiveAndEnabled) continue;
                 Messages.Send(inv.owner, inv.method);
-                if (inv.rate < 0) { invokes.RemoveAt(i--); continue; }
                 invokes[i] = (inv.owner, inv.method, inv.next + Math.Max(inv.rate, 1e-4f), inv.rate);
             }
         }
@@ -306,7 +301,7 @@ namespace UnityEngine
             objects.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); scenes.Clear(); resources.Clear();
             pendingLevel = -1; LoadedLevel = -1; LoadedLevelName = string.Empty; fixedAccumulator = 0; QuitCalled = false;
             BeforeUpdate = null; QuitRequested = null;
-            Time.time = 0; Time.frameCount = 0;
+            Time.time = 0;
             Input.ReleaseAll();
             Physics2D.ResetMatrix();
         }

@@ -115,18 +115,6 @@ namespace UnityEngine
             return null;
         }
         public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }
-        public T GetComponentInChildren<T>()
-        {
-            T own = GetComponent<T>();
-            if (own != null) return own;
-            foreach (Transform child in transform.children)
-            {
-                T found = child.gameObject.GetComponentInChildren<T>();
-                if (found != null) return found;
-            }
-            return default(T);
-        }
-        public bool CompareTag(string other) { return tag == other; }
     }
 
     public class Component : Object
@@ -136,12 +124,9 @@ namespace UnityEngine
         public Transform transform { get { return owner.transform; } }
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
-        public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
-        public bool CompareTag(string other) { return owner.tag == other; }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform parentTransform;
         [NonSerialized] internal List<Transform> children = new List<Transform>();
@@ -162,8 +147,6 @@ namespace UnityEngine
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
         public int childCount { get { return children.Count(c => !c.destroyed); } }
         public Transform GetChild(int index) { return children.Where(c => !c.destroyed).ElementAt(index); }
-        public Transform Find(string childName) { return children.FirstOrDefault(c => c.name == childName && !c.destroyed); }
-        public IEnumerator GetEnumerator() { return children.Where(c => !c.destroyed).ToList().GetEnumerator(); }
 
         public Vector3 position
         {
@@ -194,7 +177,6 @@ namespace UnityEngine
         }
         public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
         public void Translate(Vector3 translation, Space relativeTo) { position = position + translation; }
-        public void Translate(Vector3 translation) { position = position + translation; }
     }
 
     public class Behaviour : Component
@@ -222,8 +204,6 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.finished = true; }
         public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1); }
-        public void CancelInvoke() { Engine.CancelInvokes(this); }
     }
 
     public class ScriptableObject : Object

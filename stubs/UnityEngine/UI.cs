@@ -7,10 +7,8 @@ namespace UnityEngine
 {
     public class CanvasGroup : Behaviour
     {
-        public float alpha = 1;
         public bool interactable = true;
         public bool blocksRaycasts = true;
-        public bool ignoreParentGroups;
     }
 }
 
@@ -32,7 +30,6 @@ namespace UnityEngine.Events
         [NonSerialized] readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddPersistentListener(UnityAction call) { persistent.Add(call); }
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke()
         {
@@ -103,7 +100,6 @@ namespace UnityEngine.UI
             {
                 CanvasGroup group = t.GetComponent<CanvasGroup>();
                 if (group != null && group.enabled && !group.interactable) return false;
-                if (group != null && group.ignoreParentGroups) break;
             }
             return true;
         }
@@ -150,9 +146,7 @@ namespace UnityEngine.UI
     public class InputField : Selectable
     {
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
-        [Serializable] public class SubmitEvent : UnityEvent<string> { }
         public OnChangeEvent onValueChanged = new OnChangeEvent();
-        public SubmitEvent onEndEdit = new SubmitEvent();
         [SerializeField] string textValue = string.Empty;
         public string text
         {

@@ -16,8 +16,8 @@ using UnityEngine;
 
 namespace uLink
 {
-    public enum RPCMode { Server, Others, All, Owner, OthersExceptOwner }
-    public enum NetworkConnectionError { NoError, ConnectionFailed, TooManyConnectedPlayers, IncompatibleVersions, InvalidPassword }
+    public enum RPCMode { Server, Others, All }
+    public enum NetworkConnectionError { NoError, ConnectionFailed, TooManyConnectedPlayers }
     public enum NetworkDisconnection { Disconnected, LostConnection }
 
     public struct NetworkPlayer
@@ -56,7 +56,6 @@ namespace uLink
         readonly List<JToken> values;
         int next;
         public bool isWriting { get; private set; }
-        public bool isReading { get { return !isWriting; } }
 
         internal BitStream(bool writing, JArray data)
         {
@@ -88,7 +87,6 @@ namespace uLink
 
         public void RPC(string name, RPCMode mode, params object[] args) { Network.Send("rpc", viewID.id, name, args, mode.ToString()); }
         public void RPC(string name, NetworkPlayer target, params object[] args) { Network.Send("rpc", viewID.id, name, args, "Server"); }
-        public void UnreliableRPC(string name, RPCMode mode, params object[] args) { RPC(name, mode, args); }
         public void UnreliableRPC(string name, NetworkPlayer target, params object[] args) { RPC(name, target, args); }
     }
 

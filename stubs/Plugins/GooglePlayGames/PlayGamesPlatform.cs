@@ -11,13 +11,11 @@ namespace GooglePlayGames
     {
         public string userName { get; private set; }
         public string id { get; private set; }
-        public string AvatarURL { get; private set; }
 
         internal PlayGamesUserProfile(string displayName, string playerId, string avatarUrl)
         {
             userName = displayName;
             id = playerId;
-            AvatarURL = avatarUrl;
         }
     }
 
