@@ -52,6 +52,7 @@ namespace Tests
             Assert.Equal(2, fighter.rb.gravityScale);
             Assert.True(Find("TelaJogo").activeSelf);
             Assert.False(AppodealAds.Unity.Android.AndroidAppodealClient.BannerShown);
+            Assert.Equal("Musica Batalha", StaticComponents.instance.soundManager.audioSourceLoop.clip.name);
         }
 
         [Fact]

@@ -114,6 +114,14 @@ namespace Tests
 
             string shortOfMoney = play.Run(Open + "click Melhorar Ki\nwait 0.3\nshow");
             Assert.Contains("text TextoPropaganda: Watch a video and get 10 Diamante Azul", shortOfMoney);
+            AppodealAds.Unity.Android.AndroidAppodealClient.RewardedVideoReady = false;
+            try
+            {
+                string noVideo = play.Run(Open + "click Melhorar Ki\nwait 0.3\nshow\nclick AssistirPropaganda");
+                Assert.Contains("text TextoPropaganda: No video right now, try again later", noVideo);
+                Assert.Contains("button AssistirPropaganda is not interactable", noVideo);
+            }
+            finally { AppodealAds.Unity.Android.AndroidAppodealClient.RewardedVideoReady = true; }
         }
 
         [Fact]
