@@ -64,18 +64,13 @@ namespace UnityEngine
             if (BuildingScene || !(c is MonoBehaviour mb) || mb.awoken || c.destroyed || c.gameObject.isAsset) return;
             mb.awoken = true;
             Messages.Send(mb, "Awake");
-            if (mb.enabled) Messages.Send(mb, "OnEnable");
         }
 
         internal static void Activated(GameObject go)
         {
             foreach (GameObject g in Hierarchy(go))
                 if (g.activeInHierarchy)
-                    foreach (Component c in g.components.ToList())
-                    {
-                        if (c is MonoBehaviour mb && !mb.awoken) Awaken(mb);
-                        else if (c is MonoBehaviour m && m.enabled) Messages.Send(m, "OnEnable");
-                    }
+                    foreach (Component c in g.components.ToList()) Awaken(c);
         }
 
         internal static void Deactivated(GameObject go)

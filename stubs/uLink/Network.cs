@@ -151,7 +151,6 @@ namespace uLink
             }
             Write(new JObject { ["t"] = "connect", ["password"] = password, ["loginData"] = JArray.FromObject(loginData) });
             var reader = new StreamReader(stream, Encoding.UTF8);
-            string why = "LostConnection";
             try
             {
                 string line;
@@ -163,7 +162,7 @@ namespace uLink
                 }
             }
             catch (Exception) { }
-            inbox.Enqueue(new JObject { ["t"] = "closed", ["gen"] = mine, ["why"] = why });
+            inbox.Enqueue(new JObject { ["t"] = "closed", ["gen"] = mine, ["why"] = "LostConnection" });
         }
 
         static void Write(JObject message)
