@@ -53,7 +53,15 @@ namespace Tests
             Raw[] owners = Enumerable.Range(0, 5).Select(i => new Raw(play, "Dono" + i)).ToArray();
             owners[0].Room("Fechada", "1234", "Team Match", 1, 4, false, true);
             for (int i = 1; i < 5; i++) owners[i].Room("Sala " + i);
-            string output = play.Run(Play.Connect("Ana") + "click IrListaSalas\nwait 1\nclick Atualizar\nshow\nwait 0.5\nshow\nclick PaginaMais\nshow");
+            string output = play.Run(Play.Connect("Ana") + "click IrListaSalas\nwait 1\nclick Atualizar\nshow\nwait 0.5\nshow\n# first page\nclick PaginaMais\nshow", null, _ =>
+            {
+                BotaoRoom locked = Object<BotaoRoom>("Sala0");
+                Assert.True(locked.cadeado.activeSelf);
+                Assert.Equal(Color.yellow, locked.trave.color);
+                Assert.Equal(0.5f, locked.iconeVoar.color.a);
+                Assert.Equal(1f, locked.iconeGadged.color.a);
+                Assert.Equal("Deserto Fundo", locked.background.sprite.name);
+            });
             Assert.Contains("text FeedbackSalas: Carregando Salas...", output);
             Assert.Contains("text Sala0 Nome: Fechada", output);
             Assert.Contains("text Sala0 Modo: Team Match", output);
@@ -66,21 +74,6 @@ namespace Tests
             Assert.True(Object<Button>("PaginaMenos").interactable);
             Assert.False(Object<Button>("PaginaMais").interactable);
             foreach (Raw r in owners) r.Dispose();
-        }
-
-        [Fact]
-        public void RoomIconsShowLockModeFlightAndGadgets()
-        {
-            using Play play = new Play();
-            using Raw owner = new Raw(play, "Dono");
-            owner.Room("Fechada", "1234", "Team Match", 1, 4, false, true);
-            play.Run(Play.Connect("Ana") + "click IrListaSalas\nwait 1");
-            BotaoRoom room = Object<BotaoRoom>("Sala0");
-            Assert.True(room.cadeado.activeSelf);
-            Assert.Equal(Color.yellow, room.trave.color);
-            Assert.Equal(0.5f, room.iconeVoar.color.a);
-            Assert.Equal(1f, room.iconeGadged.color.a);
-            Assert.Equal("Deserto Fundo", room.background.sprite.name);
         }
 
         [Fact]
