@@ -75,8 +75,7 @@ namespace Host
             game.configuracaoMenu = menu;
             game.utils = assets.others;
             game.administrativo = canvas.gameObject.AddComponent<Administrativo>();
-            canvas.gameObject.AddComponent<TrocarMenu>();
-            TrocarMenu trocarCena = canvas.GetComponent<TrocarMenu>();
+            TrocarMenu trocarCena = canvas.gameObject.AddComponent<TrocarMenu>();
             StaticComponents Static() => StaticComponents.instance;
 
             GameObject menus = Obj("Menus", canvas);
@@ -244,8 +243,8 @@ namespace Host
             LojaHUD hud = canvas.gameObject.AddComponent<LojaHUD>();
             hud.diamanteText = new[] { Label("DiamanteAmarelo", canvas), Label("DiamanteVermelho", canvas), Label("DiamanteAzul", canvas) };
             components.lojaHUD = hud;
-            Btn("VoltarMenu", canvas, () => canvas.GetComponent<TrocarMenu>().TrocarCena(1));
-            canvas.gameObject.AddComponent<TrocarMenu>();
+            TrocarMenu trocarCena = canvas.gameObject.AddComponent<TrocarMenu>();
+            Btn("VoltarMenu", canvas, () => trocarCena.TrocarCena(1));
 
             // the reward offer shown when money is short
             PropagandaConfig propaganda = canvas.gameObject.AddComponent<PropagandaConfig>();
@@ -302,7 +301,7 @@ namespace Host
             loja.botaoProximoPersonagem = Btn("LojaProximo", lojaPanel.transform, () => loja.TrocarPersonagem(true));
             loja.botaoPersonagemAnterior = Btn("LojaAnterior", lojaPanel.transform, () => loja.TrocarPersonagem(false));
             loja.botaoTrocarAlternativa = Btn("LojaAlternativa", lojaPanel.transform, loja.TrocarAlternativa);
-            loja.botaoSair = Btn("LojaSair", lojaPanel.transform, () => canvas.GetComponent<TrocarMenu>().TrocarCena(1));
+            loja.botaoSair = Btn("LojaSair", lojaPanel.transform, () => trocarCena.TrocarCena(1));
             loja.botaoComprarPersonagem = Btn("LojaComprar", lojaPanel.transform, null);
             loja.botaoUpgradePersonagem = Btn("LojaTransformacao", lojaPanel.transform, null);
             Btn("LojaSelecionar", lojaPanel.transform, loja.SaveCurrentCharacter);
@@ -339,7 +338,7 @@ namespace Host
                 buttonUpgradeCharacter = Btn("StoreTransformacao", storePanel.transform, null),
                 buttonAlternativeCharacter = Btn("StoreAlternativa", storePanel.transform, () => store.ChangeCharacter("alternative")),
                 buttonChangePage = Btn("StorePagina", storePanel.transform, () => store.TrocarSubMenu(1)),
-                buttonBack = Btn("StoreVoltar", storePanel.transform, () => canvas.GetComponent<TrocarMenu>().TrocarCena(1))
+                buttonBack = Btn("StoreVoltar", storePanel.transform, () => trocarCena.TrocarCena(1))
             };
             store.storeUI = ui;
             Btn("StoreSelecionar", storePanel.transform, store.SetCurrentCharacter);

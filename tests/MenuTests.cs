@@ -49,7 +49,6 @@ namespace Tests
         public void RoomListShowsTheServersRoomsByPages()
         {
             using Play play = new Play();
-            using Raw other = new Raw(play, "Caio");
             Raw[] owners = Enumerable.Range(0, 5).Select(i => new Raw(play, "Dono" + i)).ToArray();
             owners[0].Room("Fechada", "1234", "Team Match", 1, 4, false, true);
             for (int i = 1; i < 5; i++) owners[i].Room("Sala " + i);
