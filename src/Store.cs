@@ -195,6 +195,8 @@ public class Store : MonoBehaviour
                 // The paid transformation ID is saved under the same key that PreloadCharacter
                 // reads.
                 CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("Transformacao" + characterSelectedIDMenu + characterAlternativeIDMenu, characterTransformationID);
+                storeUI.ActiveButtonChangePage(true);
+                storeUI.ActiveButtonBack(true);
                 ChangeCharacter();
             }
             else

@@ -76,15 +76,17 @@ namespace Tests
         {
             using Play play = new Play();
             play.Seed("{\"@$Q$@\":3000}");
-            string output = play.Run(Open + "click StoreTransformacao\nshow\nclick StoreProximo\nclick StoreComprar\nwait 0.2\nshow\n"
-                + "click StoreTransformacao\nclick StoreTransformacao\nshow");
-            Assert.Contains("text StoreNome: Kaio Super", output);
-            Assert.Contains("text StorePreco: 800", output);
-            Assert.Contains("button StoreProximo is not interactable", output);
-            Assert.Contains("money: Diamante Amarelo 2200", output);
+            string output = play.Run(Open + "click StoreTransformacao\nshow\nclick StoreProximo\nclick StoreTransformacao\nshow\n"
+                + "click StoreTransformacao\nclick StoreComprar\nwait 0.2\nclick StoreVoltar\nwait 0.5\nshow");
+            string[] shows = output.Replace("\r", "").Split("> show");
+            Assert.Contains("text StoreNome: Kaio Super", shows[1]);
+            Assert.Contains("text StorePreco: 800", shows[1]);
+            Assert.Contains("button StoreProximo is not interactable", shows[1]);
+            Assert.Contains("text StoreNome: Kaio\n", shows[2]);
+            Assert.Matches("buttons: .*StoreProximo", shows[2]);
+            Assert.Contains("scene 1 Menu", shows[3]);
+            Assert.Contains("money: Diamante Amarelo 2200", shows[3]);
             Assert.Contains("\"Transformacao00\":1", play.PrefsText);
-            Assert.Equal("Kaio Super", Find("StoreNome").GetComponent<Text>().text);
-            Assert.True(Find("StoreProximo").GetComponent<Button>().interactable);
 
             string loja = play.Run(Open + "click LojaTransformacao\nshow\nclick LojaComprar\nwait 0.2\nshow");
             Assert.Contains("text LojaNome: Kaio Deus", loja);
