@@ -1,6 +1,7 @@
 // The start: does the engine's part. Builds the scenes, prefabs and assets, points every address at this
 // machine, loads scene 0 and runs frames in game time that follows real time; reads commands (one a line)
-// from standard input or a file and turns them into taps and keys.
+// from standard input or a file and turns them into taps and keys. Taps and typing reach the game in the next
+// frame's Update phase, as the engine's event system delivers them.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -58,6 +59,8 @@ namespace Host
         readonly Settings settings;
         readonly Action<string> output;
         bool quit;
+        string tap;
+        static readonly string[] Taps = { "click", "type", "toggle", "touch" };
 
         public Game(Settings settings, Action<string> output)
         {
@@ -89,6 +92,7 @@ namespace Host
             PlayerPrefs.FilePath = Path.GetFullPath(settings.prefsFile);
             UnityEngine.Application.bundleIdentifier = settings.bundleIdentifier;
             Engine.QuitRequested += () => quit = true;
+            Engine.BeforeUpdate += () => { string now = tap; tap = null; if (now != null) Command(now); };
             Assets assets = new Assets(settings);
             new Scenes(settings, assets);
             Engine.LoadLevelNow(0);
@@ -102,7 +106,7 @@ namespace Host
                     if (commands.IsCompleted) break;
                     if (commands.TryTake(out string line, settings.timeScale > 0 ? 0 : -1))
                     {
-                        double wait = Command(line.Trim());
+                        double wait = Taps.Contains(line.Trim().Split(' ')[0]) ? Tap(line.Trim()) : Command(line.Trim());
                         waitUntil = gameTime + wait;
                         if (wait == 0 && !quit) continue;
                     }
@@ -119,6 +123,13 @@ namespace Host
         }
 
         void Say(string text) { output(text); }
+
+        /// <summary>Hands a tap to the next frame's Update phase; returns that frame's time.</summary>
+        double Tap(string line)
+        {
+            tap = line;
+            return settings.frameTime;
+        }
 
         /// <summary>Runs one command; returns the game time to wait before the next one.</summary>
         double Command(string line)

@@ -69,7 +69,7 @@ namespace Tests
             };
             const string fly = "key O down\nwait 2\nkey O up\nwait 0.1\npress Space\nwait 0.05\npress Space\nwait 0.05\npress Space\nwait 1\n# flying\n";
             string output = play.Run(Enter("Ana") + "# start\nkey D down\nwait 0.5\nkey D up\nwait 0.1\n# right\nkey A down\nwait 0.2\nkey A up\nwait 0.1\n# left\n"
-                + "touch Right\nwait 0.5\ntouch ALT-Right\nwait 0.1\n# touch\npress Space\nwait 0.3\n# jump\nshow\npress Space\nwait 0.3\n# double\nshow\nwait 1.5\n"
+                + "touch Right\nwait 0.5\ntouch ALT-Right\nwait 0.1\n# touch\npress Space\nwait 0.3\n# jump\nshow\npress Space\nwait 0.3\n# double\nshow\nwait 1.5\ntouch Jump\nwait 0.3\n# tap jump\ntouch ALT-Jump\nwait 1.5\n"
                 + fly + "touch ALT-Jump\nwait 2\n# landed", null, name => { look(name); if (name == "flying") Assert.True(Player.instance.isFly); });
             Assert.InRange(at["right"].x - at["start"].x, 1.8f, 2.4f);
             Assert.Equal(1, facing["right"]);
@@ -80,6 +80,7 @@ namespace Tests
             Assert.True(at["jump"].y > 1.5f);
             Assert.True(at["double"].y > at["jump"].y);
             Assert.Contains("animation Double Jump", output);
+            Assert.True(at["tap jump"].y > 1.5f);
             Assert.True(at["flying"].y > 3f);
             Assert.Equal(0.5f, at["landed"].y, 2);
 
