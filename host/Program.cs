@@ -106,7 +106,8 @@ namespace Host
                     if (commands.IsCompleted) break;
                     if (commands.TryTake(out string line, settings.timeScale > 0 ? 0 : -1))
                     {
-                        double wait = Taps.Contains(line.Trim().Split(' ')[0]) ? Tap(line.Trim()) : Command(line.Trim());
+                        string command = line.Trim();
+                        double wait = Taps.Contains(command.Split(' ')[0]) ? Tap(command) : Command(command);
                         waitUntil = gameTime + wait;
                         if (wait == 0 && !quit) continue;
                     }

@@ -34,7 +34,7 @@ namespace UnityEngine
         public static bool BuildingAssets;
         /// <summary>True while a scene is being built: Awake waits until the builder is done, as fields are set.</summary>
         public static bool BuildingScene;
-        /// <summary>Runs once a frame before Update (the network layer reads its messages here).</summary>
+        /// <summary>Runs once a frame before Update (the network layer reads its messages here, the host delivers taps).</summary>
         public static event Action BeforeUpdate;
         /// <summary>Called by Application.Quit.</summary>
         public static event Action QuitRequested;
