@@ -400,6 +400,11 @@ public class Controller : Tools {
     IEnumerator kiTime(EspecialPlayerConfig especialConfig)
     {
         yield return new WaitForSeconds(.1f);
+
+        // A player who died during the wait (Death disables this component) fires nothing.
+        if (!enabled)
+            yield break;
+
         SoltarEspecial(especialConfig);
     }
 
@@ -486,6 +491,10 @@ public class Controller : Tools {
         travarControle = true;
 
         yield return new WaitForSeconds(especial.especialTime);
+
+        // A player who died during the wind-up (Death disables this component) fires nothing.
+        if (!enabled)
+            yield break;
 
         SoltarEspecial(especial);
     }

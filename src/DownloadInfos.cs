@@ -92,12 +92,13 @@ public class DownloadInfos : MonoBehaviour {
 				yield break;
 			}
 
-			// Any other reply must be an integer or int.Parse throws; a match loads scene 1, a
-			// mismatch shows the update notice.
-			if (int.Parse (result) == currentVersion)
+			// Any other reply is read as a version number: a match loads scene 1, a mismatch or a
+			// reply that is not a number shows the update notice.
+			int version;
+			if (int.TryParse (result, out version) && version == currentVersion)
             {
 				UnityEngine.Application.LoadLevel(1);
-			}else if(int.Parse(result) != currentVersion)
+			}else
 			{
                 // The language saved in PlayerPrefs is used as a list index; the lists need an
                 // entry for every language ID, 0 when none is saved.

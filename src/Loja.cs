@@ -132,6 +132,7 @@ public class Loja : MonoBehaviour
 			botaoProximoPersonagem.interactable = false;
 			botaoPersonagemAnterior.interactable = false;
 			botaoSair.interactable = false;
+			botaoTrocarAlternativa.interactable = false;
 		}
 	}
 

@@ -39,9 +39,8 @@ public class NetworkClient : uLink.MonoBehaviour {
 	}
 	
 	void uLink_OnFailedToConnect(uLink.NetworkConnectionError error){
-		if(error== uLink.NetworkConnectionError.TooManyConnectedPlayers){
-			GameComponents.instance.configuracaoMenu.ConexaoFalhou();
-		}
+		// A full server, a timeout or an unreachable host all give the player the retry notice.
+		GameComponents.instance.configuracaoMenu.ConexaoFalhou();
 	}
 	
 	void uLink_OnDisconnectedFromServer(uLink.NetworkDisconnection error){

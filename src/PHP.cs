@@ -51,6 +51,7 @@ public class PHP : MonoBehaviour {
 	}
 
 	IEnumerator insertCodeMoney(string code){
+		string type = codeType; // kept, as a second code may change codeType before this reply comes
 		WWWForm form = new WWWForm(); // here you create a new form connection
 		form.AddField("code",code); // add your data
 		
@@ -59,14 +60,16 @@ public class PHP : MonoBehaviour {
 		
 		string result = www.text; // here we transform the data we got to a readable string
 		print(result);
-		if(result == "error"){//Code ja foi resgatado
+		// A reply that is not an amount (a used code, a server error) gives no reward.
+		int reward;
+		if(!int.TryParse(result, out reward)){//Code ja foi resgatado
 			print ("Error");
 			codeAcess.SetCodeFeedback("Code Invalid");
 			yield break;
 		}
 		
-		string codeReward = codeType == "A" ? "Diamante Amarelo" : codeType == "B" ? "Diamante Vermelho" : "Diamante Azul";
-		GameComponents.instance.staticComponents.dinheiroManager.GetDinheiro(codeReward).Adicionar(int.Parse(result), false);
+		string codeReward = type == "A" ? "Diamante Amarelo" : type == "B" ? "Diamante Vermelho" : "Diamante Azul";
+		GameComponents.instance.staticComponents.dinheiroManager.GetDinheiro(codeReward).Adicionar(reward, false);
 		codeAcess.SetCodeFeedback("Nice! You got + " + result + " " + codeReward);
 	}
 }

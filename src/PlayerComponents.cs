@@ -228,6 +228,7 @@ public class PlayerComponents : MonoBehaviour {
 		currentCharacter = currentCharacter.characterDestransformacao;
 		SetAnimator (currentCharacter.characterAnimator);
 		SetAura (currentCharacter.auraAuxiliar, currentCharacter.characterAuraColor, currentCharacter.characterAuraAuxiliarColor, currentCharacter.auraClip, currentCharacter.auraRaioClip);
+		SetPlayerGUIPos (currentCharacter.characterGUIPos);
 		SetAuraSize ();
 		if (!isProxy) {
 			ArenaComponents.instance.hud.SetCharacterFace (currentCharacter.characterFace);

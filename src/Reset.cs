@@ -58,10 +58,10 @@ public class Reset : MonoBehaviour {
 		}
 		print ("Dinheiro gasto:"+gastoPorChar);
 		print ("Dinheiro disponível:"+dinheiro);
-		int result = dinheiroGasto - (dinheiro + gastoPorChar);
+		int result = (dinheiro + gastoPorChar) - dinheiroGasto;
 
 		if (result < 0) {
-			result *= -1;
+			result = 0;
 		}
 		print ("Sobrou: " + result);
 

@@ -118,6 +118,7 @@ public class SmoothTransform : uLink.MonoBehaviour
 			// First state is always jump, as we're just in the middle of nowhere.
 			firstState = false;
 			targetDistance = 0;
+			targetScal = scal;
 			transform.position = dstpos;
 			return;
 		}

@@ -162,7 +162,9 @@ public class Store : MonoBehaviour
         public void SetCurrentCharacter()
         {
             StaticComponents.instance.playerAttributes.PlayerProperties.selectedAlternative = characterAlternativeID;
-            StaticComponents.instance.playerAttributes.PlayerProperties.selectedCharacterTransformations = characterTransformationID;
+            // The selected fighter's bought transformation, not the one of the fighter on screen
+            // (which may be locked or only previewed).
+            StaticComponents.instance.playerAttributes.PlayerProperties.selectedCharacterTransformations = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("Transformacao" + characterSelectedID + characterAlternativeID);
             StaticComponents.instance.playerAttributes.PlayerProperties.selectedCharacterID = characterSelectedID;
             StaticComponents.instance.playerAttributes.SaveProperties();
         }

@@ -113,12 +113,17 @@ namespace Tests
             play.Seed("{}");
             var seen = new System.Collections.Generic.Dictionary<string, int[]>();
             string output = play.Run(Enter("Ana") + "press Q\nwait 0.5\n# none\nkey O down\nwait 4\nkey O up\nwait 0.1\npress R\nwait 0.2\n# blast\n"
-                + "press Q\nwait 1.2\npress Q\nwait 0.4\n# onda\nwait 1.5\npress Space\nwait 0.1\npress Q\nwait 0.4\n# air\nshow", null, name =>
-                seen[name] = new[] { Engine.SceneObjects().Count(o => o.name == "KiBlast(Clone)"), Engine.SceneObjects().Count(o => o.name == "Onda(Clone)") });
+                + "press Q\nwait 1.2\npress Q\nwait 0.4\n# onda\nwait 1.5\npress Space\nwait 0.1\npress Q\nwait 0.4\n# air\nshow\nwait 1.5\npress Q\nwait 0.1\n# hit\nwait 0.5\n# dead", null, name =>
+            {
+                // A hit during the wind-up kills the fighter; its special must not come out.
+                if (name == "hit") Player.instance.GetComponent<Life>().Damage(1, "Bruno", 7, 0, true);
+                seen[name] = new[] { Engine.SceneObjects().Count(o => o.name == "KiBlast(Clone)"), Engine.SceneObjects().Count(o => o.name == "Onda(Clone)") };
+            });
             Assert.Equal(new[] { 0, 0 }, seen["none"]);
             Assert.Equal(new[] { 1, 0 }, seen["blast"]);
             Assert.Equal(1, seen["onda"][1]);
             Assert.Equal(0, seen["air"][1]);
+            Assert.Equal(0, seen["dead"][1]);
             Assert.Contains("Delay Especial", output);
             Assert.Contains("bar KI: 4.04/10", output);
         }

@@ -22,6 +22,9 @@ namespace Tests
             Assert.Contains("text DownloadInfo: Nova versão disponível", output);
             Assert.Contains("text Descricao: Atualize o jogo\npara continuar jogando online", output.Replace("\r", ""));
             Assert.Contains("OpenURL market://details?id=com.example.fighter", output);
+
+            using Play down = new Play(s => s.redirectPackage = "Service unavailable");
+            Assert.Contains("text DownloadInfo: New version available", down.Run("wait 1.2\nshow"));
         }
 
         [Fact]
@@ -40,9 +43,9 @@ namespace Tests
             using Play play = new Play();
             play.Seed("{\"CHEAT1\":1,\"CHEAT2\":1,\"CHEAT3\":1,\"@$Q$@\":5000,\"PersonagemLiberado10\":1,\"Transformacao00\":1}");
             string output = play.Run("wait 1\nshow\nclick Back\nwait 1.5\nshow");
-            Assert.Contains("Sobrou com tributos: 14812", output);
+            Assert.Contains("Sobrou com tributos: 0", output);
             Assert.Contains("text Titulo: Cheat detected", output);
-            Assert.Contains("money: Diamante Amarelo 14812", output);
+            Assert.Contains("money: Diamante Amarelo 0", output);
             Assert.Contains("\"PersonagemLiberado10\":0", play.PrefsText);
             Assert.Contains("\"Transformacao00\":0", play.PrefsText);
 

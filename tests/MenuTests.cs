@@ -38,6 +38,8 @@ namespace Tests
                 string output = full.Run(Play.Connect("Ana") + "show");
                 Assert.Contains("text FeedbackConexao: Conexão falhou, tente novamente", output);
                 Assert.Contains("buttons: Conectar", output);
+                string unreachable = full.Run(Play.Connect("Ana") + "show", c => c.gamePort = 1);
+                Assert.Contains("text FeedbackConexao: Conexão falhou, tente novamente", unreachable);
             }
             using Play old = new Play(s => s.gameVersion = "2.0");
             string refused = old.Run(Play.Connect("Ana") + "show");

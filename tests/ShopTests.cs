@@ -143,8 +143,10 @@ namespace Tests
         public void SelectingAFighterKeepsItForTheMenuAndTheArena()
         {
             using Play play = new Play();
+            play.Seed("{\"Transformacao00\":1}");
             play.Run(Open + "click StoreProximo\nclick StoreSelecionar");
             Assert.Equal(0, Saved(play).selectedCharacterID);
+            Assert.Equal(1, Saved(play).selectedCharacterTransformations);
 
             play.Seed("{\"PersonagemLiberado10\":1}");
             play.Run(Open + "click StoreProximo\nclick StoreSelecionar");
