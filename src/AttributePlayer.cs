@@ -30,11 +30,10 @@ public class AttributePlayer : MonoBehaviour
     {
         Dinheiro dinheiro = StaticComponents.instance.dinheiroManager.GetDinheiro(dinheiroName);
 
-        // Money is truncated to int before comparing; the payment truncates the price too, so a
-        // price of 150.7 charges 150.
-        if ((int)dinheiro.dinheiroValue >= (float)price)
+        // The payment truncates the price, so a price of 150.7 charges 150.
+        if (dinheiro.dinheiroValue >= price)
         {
-            dinheiro.Pagar((int)(float)price);
+            dinheiro.Pagar((int)price);
             Upgrade();
         }
         else

@@ -35,7 +35,7 @@ public class ChatServer : uLink.MonoBehaviour {
             return;
         }
 
-        string playerName = _senderName.Replace(_senderName, "<color="+(string)StaticComponents.instance.others.colorProps[messageColor].colorHex+">"+_senderName + "</color>");
+        string playerName = _senderName.Replace(_senderName, "<color="+StaticComponents.instance.others.colorProps[messageColor].colorHex+">"+_senderName + "</color>");
         
         string finalMessage = playerName + ": " + _message;
 

@@ -508,7 +508,7 @@ public class Controller : Tools {
         {
             //Instancia o objeto com as propriedades de controller
             GameObject instancia =
-           (GameObject)Instantiate(
+           Instantiate(
                especial.especial.especialObj,
                especialPos,
                transform.rotation);
@@ -629,7 +629,7 @@ public class Controller : Tools {
 
         //Instancia o objeto com as propriedades de controller
         GameObject instancia =
-       (GameObject)Instantiate(
+       Instantiate(
            especial.especial.especialObj,
            especialPos,
            transform.rotation);

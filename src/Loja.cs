@@ -201,7 +201,7 @@ public class Loja : MonoBehaviour
 		Dinheiro dinheiroInstance = StaticComponents.instance.dinheiroManager.GetDinheiro ("Diamante Amarelo");
 
 		// Any check failing here deletes all PlayerPrefs and quits the app.
-		if (dinheiroInstance.MoneyHackCheck () == false || (int)dinheiroInstance.dinheiroValue < 0 || (int)currentCharacterTree.GetCurrentCharacter(alternativaSelecionada, lojaSave [personagemSelecionado].saveList [alternativaSelecionada].personagemTransformacao).characterPrice < 0)
+		if (dinheiroInstance.MoneyHackCheck () == false || dinheiroInstance.dinheiroValue < 0 || currentCharacterTree.GetCurrentCharacter(alternativaSelecionada, lojaSave [personagemSelecionado].saveList [alternativaSelecionada].personagemTransformacao).characterPrice < 0)
 		{
 			print ("Cheat detected");
 			PlayerPrefs.DeleteAll ();
@@ -211,7 +211,7 @@ public class Loja : MonoBehaviour
 		{
 			if (dinheiroInstance.dinheiroValue >= currentCharacterTree.GetCurrentCharacter(alternativaSelecionada, lojaSave [personagemSelecionado].saveList [alternativaSelecionada].personagemTransformacao).characterPrice)
 			{
-				dinheiroInstance.Pagar ((int)currentCharacterTree.GetCurrentCharacter(alternativaSelecionada, lojaSave [personagemSelecionado].saveList [alternativaSelecionada].personagemTransformacao).characterPrice);
+				dinheiroInstance.Pagar (currentCharacterTree.GetCurrentCharacter(alternativaSelecionada, lojaSave [personagemSelecionado].saveList [alternativaSelecionada].personagemTransformacao).characterPrice);
 
 				// Unlock state is changed before refreshing the UI, then persisted under
 				// "PersonagemLiberado" + character + alternative.
@@ -249,7 +249,7 @@ public class Loja : MonoBehaviour
 	{
 		Dinheiro dinheiroInstance = StaticComponents.instance.dinheiroManager.GetDinheiro ("Diamante Amarelo");
 
-		if ((int)dinheiroInstance.dinheiroValue < 0 || (int)currentCharacterTree.GetNextCharacter(alternativaSelecionada, lojaSave [personagemSelecionado].saveList [alternativaSelecionada].personagemTransformacao).characterPrice < 0)
+		if (dinheiroInstance.dinheiroValue < 0 || currentCharacterTree.GetNextCharacter(alternativaSelecionada, lojaSave [personagemSelecionado].saveList [alternativaSelecionada].personagemTransformacao).characterPrice < 0)
 		{
 			print ("Cheat detected");
 			PlayerPrefs.DeleteAll ();
@@ -259,13 +259,13 @@ public class Loja : MonoBehaviour
 		{
 			if (dinheiroInstance.dinheiroValue >= currentCharacterTree.GetNextCharacter(alternativaSelecionada, lojaSave [personagemSelecionado].saveList [alternativaSelecionada].personagemTransformacao).characterPrice)
 			{
-				dinheiroInstance.Pagar ((int)currentCharacterTree.GetNextCharacter(alternativaSelecionada, lojaSave [personagemSelecionado].saveList [alternativaSelecionada].personagemTransformacao).characterPrice);
+				dinheiroInstance.Pagar (currentCharacterTree.GetNextCharacter(alternativaSelecionada, lojaSave [personagemSelecionado].saveList [alternativaSelecionada].personagemTransformacao).characterPrice);
 				// Moves to the next form after paying its price and persists the new level under
 				// "Transformacao" + character + alternative.
 				lojaSave [personagemSelecionado].saveList [alternativaSelecionada].personagemTransformacao += 1;
 				VerificarPersonagensDisponiveis(personagemSelecionado);
 
-				ObscuredPrefs.SetInt ("Transformacao" + personagemSelecionado + alternativaSelecionada, (int)lojaSave [personagemSelecionado].saveList [alternativaSelecionada].personagemTransformacao);
+				ObscuredPrefs.SetInt ("Transformacao" + personagemSelecionado + alternativaSelecionada, lojaSave [personagemSelecionado].saveList [alternativaSelecionada].personagemTransformacao);
 			}
 			else
 			{
@@ -309,7 +309,7 @@ public class Loja : MonoBehaviour
 	public void SetCurrentCharacter()
 	{
 		StaticComponents.instance.playerAttributes.PlayerProperties.selectedAlternative = alternativaSelecionada;
-		StaticComponents.instance.playerAttributes.PlayerProperties.selectedCharacterTransformations = (int)lojaSave[personagemSelecionado].saveList[alternativaSelecionada].personagemTransformacao;
+		StaticComponents.instance.playerAttributes.PlayerProperties.selectedCharacterTransformations = lojaSave[personagemSelecionado].saveList[alternativaSelecionada].personagemTransformacao;
 		StaticComponents.instance.playerAttributes.PlayerProperties.selectedCharacterID = personagemSelecionado;
 	}
 
@@ -427,7 +427,7 @@ public class Loja : MonoBehaviour
 
 		if (dinheiroInstance.dinheiroValue >= StaticComponents.instance.others.colorProps [selectedColorID].colorPrice)
 		{
-			dinheiroInstance.Pagar ((int)StaticComponents.instance.others.colorProps [selectedColorID].colorPrice);
+			dinheiroInstance.Pagar (StaticComponents.instance.others.colorProps [selectedColorID].colorPrice);
 			StaticComponents.instance.playerAttributes.PlayerProperties.selectedColorID = selectedColorID;
 
 			SaveCurrentCharacter ();

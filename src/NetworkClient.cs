@@ -129,7 +129,7 @@ public class NetworkClient : uLink.MonoBehaviour {
 	[UnityEngine.RPC]
 	public void AbandonarPartidaCallback(){
 		isPlaying = false;
-		GooglePlayManager.SetGooglePlayScore("YOUR_LEADERBOARD_ID", (int)ArenaComponents.instance.hud.totalKillCount);
+		GooglePlayManager.SetGooglePlayScore("YOUR_LEADERBOARD_ID", ArenaComponents.instance.hud.totalKillCount);
 		Application.LoadLevel(1);
 		StaticComponents.instance.dinheiroManager.GetDinheiro("Diamante Amarelo").PagarDinheiroAcumulado();
 	}

@@ -70,8 +70,8 @@ public class NetworkSync : uLink.MonoBehaviour {
             scalePos = new Vector3(rb.position.x, rb.position.y, scaleX);
             vel = new Vector2(rb.velocity.x, rb.velocity.y); 
 
-            stream.Write<Vector3>((Vector3)scalePos);
-            stream.Write<Vector2>((Vector2)vel);
+            stream.Write<Vector3>(scalePos);
+            stream.Write<Vector2>(vel);
             
         } else
         {

@@ -16,7 +16,7 @@ public class Others : ScriptableObject
     public void Explosion(Vector3 pos)
     {
         // Each explosion picks a random prefab and sound; both arrays must be non-empty.
-        GameObject temp = (GameObject)Instantiate(explosaoObj[Random.Range(0, explosaoObj.Length)], pos, Quaternion.identity);
+        GameObject temp = Instantiate(explosaoObj[Random.Range(0, explosaoObj.Length)], pos, Quaternion.identity);
         Destroy(temp, 1.1f);
         StaticComponents.instance.soundManager.PlaySound(explosaoSoundEffect[Random.Range(0, explosaoSoundEffect.Length)]);
     }

@@ -321,7 +321,7 @@ public class PlayerComponents : MonoBehaviour {
 		Vector2 especialPos = new Vector2 (transform.position.x + (especial.especialPos.x * this.GetAnimationObj ().localScale.x), transform.position.y + especial.especialPos.y);
 		if(!(especial.especial.runOnSpecial))
 		{
-			GameObject especialObj = Instantiate (especial.especial.especialObj, especialPos, this.transform.rotation) as GameObject;
+			GameObject especialObj = Instantiate (especial.especial.especialObj, especialPos, this.transform.rotation);
 			EspecialReference especialReference = especialObj.GetComponent<EspecialReference>();
 			especialReference.SetEspecialConfig (true, this.GetAnimationObj ().localScale.x, especial.especial.especialSpeed, this.transform.name,
 				this.currentCharacter, this.ownerID,
@@ -373,7 +373,7 @@ public class PlayerComponents : MonoBehaviour {
 	public void ResetRunOnSpecial(EspecialPlayerConfig especial)
 	{
 		Vector2 especialPos = new Vector2 (transform.position.x + (especial.especialPos.x * this.GetAnimationObj ().localScale.x), transform.position.y + especial.especialPos.y);
-		GameObject especialObj = Instantiate (especial.especial.especialObj, especialPos, this.transform.rotation) as GameObject;
+		GameObject especialObj = Instantiate (especial.especial.especialObj, especialPos, this.transform.rotation);
 		EspecialReference especialReference = especialObj.GetComponent<EspecialReference>();
 		especialReference.SetEspecialConfig (true, this.GetAnimationObj ().localScale.x, especial.especial.especialSpeed, this.transform.name,
 			this.currentCharacter, this.ownerID,

@@ -60,7 +60,7 @@ public class Propaganda : MonoBehaviour, IRewardedVideoAdListener {
 	{
 		if(StaticComponents.instance.configuracaoBase.AntiCheatBundleID())
 		{
-			StaticComponents.instance.dinheiroManager.AdicionarDinheiro(currentReward.rewardName, (int)currentReward.rewardValue);
+			StaticComponents.instance.dinheiroManager.AdicionarDinheiro(currentReward.rewardName, currentReward.rewardValue);
 			
 
 		}
