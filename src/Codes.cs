@@ -59,12 +59,11 @@ public class Codes : MonoBehaviour {
 
             if (currentCode != code.text)
             {
-                ObscuredString str = code.text.ToUpper();
-                ObscuredBool b = ObscuredPrefs.GetBool(str);
+                ObscuredString upperCode = code.text.ToUpper();
 
-                if (b == false)
+                if (ObscuredPrefs.GetBool(upperCode) == false)
                 {
-                    ObscuredPrefs.SetBool(str, true);
+                    ObscuredPrefs.SetBool(upperCode, true);
                 }
                 else
                 {
@@ -72,7 +71,7 @@ public class Codes : MonoBehaviour {
                     return;
                 }
 
-                currentCode = str;
+                currentCode = upperCode;
                 php.InsertCode(currentCode);
             }
             else

@@ -301,8 +301,6 @@ public class ConfiguracaoMenu : MonoBehaviour {
     public void SelecionarMapa(bool isNext)
     {
         roomMap += isNext ? 1 : -1;
-        int maxMap = StaticComponents.instance.mapList.mapList.Count;
-        
         mapSelect.SetMapConfig(StaticComponents.instance.mapList.mapList[roomMap]);
         //Ativa ou desativa o botão de passar o mapa
         botaoMapaAnterior.interactable = roomMap > 0;
@@ -567,8 +565,7 @@ public class ConfiguracaoMenu : MonoBehaviour {
         }
         else if (arg == "get")
         {
-            string str = PlayerPrefs.GetString(prefs);
-            txt.text = str;
+            txt.text = PlayerPrefs.GetString(prefs);
             PodeConectar();
         }
     }

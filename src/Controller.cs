@@ -365,7 +365,7 @@ public class Controller : Tools {
     #region Especiais
     public void KiBlast()
     {
-        EspecialPlayerConfig especialConfig = new EspecialPlayerConfig();
+        EspecialPlayerConfig especialConfig;
 
         if (!multiplayer)
         {
@@ -416,7 +416,7 @@ public class Controller : Tools {
     //Chamado pelos botoes da UI
     public void Especial(int especialID)
     {
-        EspecialPlayerConfig especialConfig = new EspecialPlayerConfig();
+        EspecialPlayerConfig especialConfig;
 
         //Caso seja uma kiblast
         if (especialID == 3)

@@ -146,8 +146,7 @@ public class DownloadInfoUI
         titulo.text = downloadInfoFeedback.titulo;
         // Commas in the description become line breaks, so a description cannot show a literal
         // comma.
-        string str = downloadInfoFeedback.descricao.Replace(",", "\n");
-        descricao.text = str;
+        descricao.text = downloadInfoFeedback.descricao.Replace(",", "\n");
     }
 }
 

@@ -7,7 +7,6 @@ public class Excluir : MonoBehaviour
     void Start()
     {
         // Prints the tenth character. subString needs at least 10 characters or Substring throws.
-        string result = subString.Substring(9, 1);
-        print (result);
+        print (subString.Substring(9, 1));
     }
 }

@@ -400,7 +400,7 @@ public class Loja : MonoBehaviour
 		{
 			if (selectedColorID == 0)
 			{
-				selectedColorID = selectedColorID = StaticComponents.instance.others.colorProps.Length-1;
+				selectedColorID = StaticComponents.instance.others.colorProps.Length-1;
 			}
 			else
 			{

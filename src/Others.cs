@@ -40,9 +40,7 @@ public class Others : ScriptableObject
 	//MANDA O DANO DO INIMIGO E A DEFESA COMO PARAMETROS
 	public static float CalculeMeleeDamage(float danoInimigo, float defesa)
 	{
-		float dmg = danoInimigo;
-
-		float respectiveDmg = dmg / defesa;
+		float respectiveDmg = danoInimigo / defesa;
 
 		return respectiveDmg / 10f;
 	}

@@ -44,8 +44,7 @@ public class PlayerComponents : MonoBehaviour {
 	public void Death(string killer, int killerID, int killerColor)
 	{
 		SetAnimation("Death");
-		Controller controller = GetComponent<Controller>();
-		controller.Death();
+		GetComponent<Controller>().Death();
 		rb.isKinematic = true;
 		circleCollider2D.enabled = true;
 		StartCoroutine(respaw(killer, killerID, killerColor));
@@ -160,7 +159,7 @@ public class PlayerComponents : MonoBehaviour {
 
 		SetPlayerProperties (_playerProperties);
 
-		Character character = new Character ();
+		Character character;
 
 
 		if(ArenaComponents.instance.arenaConfig.GetGameType() != "Deuses")

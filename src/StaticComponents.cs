@@ -27,8 +27,7 @@ public class StaticComponents : MonoBehaviour {
 				GameObject obj = (GameObject) Instantiate(Resources.Load("Static Components"), Vector3.zero, Quaternion.identity);
 				obj.name = "Static Components";
 
-				StaticComponents tmp = obj.GetComponent<StaticComponents>();
-				instance = tmp;
+				instance = obj.GetComponent<StaticComponents>();
 			}
 			
 			return instance; 

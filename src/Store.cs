@@ -289,7 +289,7 @@ public class Store : MonoBehaviour
             {
                 if(selectedColorID == 0)
                 {
-                    selectedColorID = selectedColorID = StaticComponents.instance.others.colorProps.Length - 1;
+                    selectedColorID = StaticComponents.instance.others.colorProps.Length - 1;
                 }else
                 {
                     selectedColorID -= 1;
