@@ -172,10 +172,10 @@ public class ConfiguracaoMenu : MonoBehaviour {
     /// </summary>
     public void PodeConectar()
     {
-        bool isTrue = inputPlayerName.text.Length>1 ;
-        ActiveBotoesServidor(isTrue);
+        bool nomeValido = inputPlayerName.text.Length>1 ;
+        ActiveBotoesServidor(nomeValido);
 
-        if (isTrue)
+        if (nomeValido)
         {
             StaticComponents.instance.networkClient.playerProps.playerName = inputPlayerName.text;
             Prefs(inputPlayerName, "playerName","save");
@@ -386,8 +386,8 @@ public class ConfiguracaoMenu : MonoBehaviour {
     /// </summary>
     public void SetRoomList()
     {
-        int value = currentPage * botaoRoomList.Count;
-        int value2 = (currentPage + 1) * botaoRoomList.Count;
+        int firstRoom = currentPage * botaoRoomList.Count;
+        int nextPageFirstRoom = (currentPage + 1) * botaoRoomList.Count;
 
         for (int i = 0; i < botaoRoomList.Count; i++)
         {
@@ -395,16 +395,16 @@ public class ConfiguracaoMenu : MonoBehaviour {
             {
 
                 botaoRoomList[i].gameObject.SetActive(true);
-                botaoRoomList[i].roomMap = roomList[i+value].roomMap;
-                botaoRoomList[i].SetGameMode(roomList[i+value].roomGameMode);
-                botaoRoomList[i].playerCount.text = roomList[i+value].roomCurrentPlayers+"/" + roomList[i+value].roomMaxPlayers;
-                botaoRoomList[i].background.sprite = StaticComponents.instance.mapList.mapList[roomList[i+value].roomMap].background;
-                botaoRoomList[i].roomName.text = roomList[i+value].roomName;
-                botaoRoomList[i].password = roomList[i+value].roomPassword;
-                botaoRoomList[i].groupID = roomList[i+value].groupID;
-                botaoRoomList[i].SetRoomCanFly(roomList[i+value].roomCanFly);
-                botaoRoomList[i].SetRoomGadgets(roomList[i + value].roomGadgets);
-                botaoRoomList[i].cadeado.SetActive(roomList[i+value].roomPassword != string.Empty);
+                botaoRoomList[i].roomMap = roomList[i+firstRoom].roomMap;
+                botaoRoomList[i].SetGameMode(roomList[i+firstRoom].roomGameMode);
+                botaoRoomList[i].playerCount.text = roomList[i+firstRoom].roomCurrentPlayers+"/" + roomList[i+firstRoom].roomMaxPlayers;
+                botaoRoomList[i].background.sprite = StaticComponents.instance.mapList.mapList[roomList[i+firstRoom].roomMap].background;
+                botaoRoomList[i].roomName.text = roomList[i+firstRoom].roomName;
+                botaoRoomList[i].password = roomList[i+firstRoom].roomPassword;
+                botaoRoomList[i].groupID = roomList[i+firstRoom].groupID;
+                botaoRoomList[i].SetRoomCanFly(roomList[i+firstRoom].roomCanFly);
+                botaoRoomList[i].SetRoomGadgets(roomList[i + firstRoom].roomGadgets);
+                botaoRoomList[i].cadeado.SetActive(roomList[i+firstRoom].roomPassword != string.Empty);
                 botaoRoomList[i].button.interactable = true;
                 
             }
@@ -414,7 +414,7 @@ public class ConfiguracaoMenu : MonoBehaviour {
             }
         }
 
-        botaoPlus.interactable = roomList.Count > value2;
+        botaoPlus.interactable = roomList.Count > nextPageFirstRoom;
         configRoomList.AtivarBotoes(true);
     }
 

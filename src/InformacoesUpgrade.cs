@@ -31,16 +31,16 @@ public class InformacoesUpgrade : MonoBehaviour
 	{
 		characterFace.sprite = nextCharacter.characterFace;
 		characterName.text = nextCharacter.characterName;
-		float currentAttributeValue = nextCharacter.characterDamage - currentCharacter.characterDamage;
-		float currentAttributeValue2 = nextCharacter.characterDefesa - currentCharacter.characterDefesa;
-		float currentAttributeValue3 = nextCharacter.energyRate - currentCharacter.energyRate;
+		float powerDifference = nextCharacter.characterDamage - currentCharacter.characterDamage;
+		float defenseDifference = nextCharacter.characterDefesa - currentCharacter.characterDefesa;
+		float kiDifference = nextCharacter.energyRate - currentCharacter.energyRate;
 
 		// Appends to the existing text, so calling this twice without resetting the labels repeats
 		// the values. Positive differences get a "+" and blue; zero or negative show red. Example:
 		// 12 - 10 shows "+2" in blue.
-		upgradePower.text = upgradePower.text + (currentAttributeValue > 0 ? "+" : string.Empty) + (currentAttributeValue > 0 ? "<color=#33B5EE>" + currentAttributeValue + "</color>" : "<color=#DD3366>" + currentAttributeValue + "</color>");
-		upgradeDefense.text = upgradeDefense.text + (currentAttributeValue2 > 0 ? "+" : string.Empty) + (currentAttributeValue2 > 0 ? "<color=#33B5EE>" + currentAttributeValue2 + "</color>" : "<color=#DD3366>" + currentAttributeValue2 + "</color>");
-		upgradeKi.text = upgradeKi.text + (currentAttributeValue3 > 0 ? "+" : string.Empty) + (currentAttributeValue3 > 0 ? "<color=#33B5EE>" + currentAttributeValue3 + "</color>" : "<color=#DD3366>" + currentAttributeValue3 + "</color>");
+		upgradePower.text = upgradePower.text + (powerDifference > 0 ? "+" : string.Empty) + (powerDifference > 0 ? "<color=#33B5EE>" + powerDifference + "</color>" : "<color=#DD3366>" + powerDifference + "</color>");
+		upgradeDefense.text = upgradeDefense.text + (defenseDifference > 0 ? "+" : string.Empty) + (defenseDifference > 0 ? "<color=#33B5EE>" + defenseDifference + "</color>" : "<color=#DD3366>" + defenseDifference + "</color>");
+		upgradeKi.text = upgradeKi.text + (kiDifference > 0 ? "+" : string.Empty) + (kiDifference > 0 ? "<color=#33B5EE>" + kiDifference + "</color>" : "<color=#DD3366>" + kiDifference + "</color>");
 		characterPrice.text = nextCharacter.characterPrice.ToString ();
 	}
 }

@@ -10,7 +10,7 @@ public class NetworkSync : uLink.MonoBehaviour {
     [HideInInspector]
     public float arrivalSpeed;
     public Transform scaleObj;
-    private bool isInitiaized;
+    private bool isInitialized;
     [HideInInspector]
     public Vector2 velocity;
 
@@ -27,13 +27,13 @@ public class NetworkSync : uLink.MonoBehaviour {
 
     void Start()
     {
-        // Objects without an assigned view id never get isInitiaized set and keep running
+        // Objects without an assigned view id never get isInitialized set and keep running
         // smoothing.
         if (networkView.viewID == uLink.NetworkViewID.unassigned)
         {
             return;
         }
-        isInitiaized = true;
+        isInitialized = true;
 
         if (networkView.isMine)
         {

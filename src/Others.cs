@@ -16,8 +16,8 @@ public class Others : ScriptableObject
     public void Explosion(Vector3 pos)
     {
         // Each explosion picks a random prefab and sound; both arrays must be non-empty.
-        GameObject temp = Instantiate(explosaoObj[Random.Range(0, explosaoObj.Length)], pos, Quaternion.identity);
-        Destroy(temp, 1.1f);
+        GameObject explosion = Instantiate(explosaoObj[Random.Range(0, explosaoObj.Length)], pos, Quaternion.identity);
+        Destroy(explosion, 1.1f);
         StaticComponents.instance.soundManager.PlaySound(explosaoSoundEffect[Random.Range(0, explosaoSoundEffect.Length)]);
     }
 

@@ -66,11 +66,11 @@ public class Player : Controller
         // destroyed so it cannot hit again.
         if(hit.transform.tag == "ProxyEspecial")
         {
-            EspecialConfig damageOwnerLiver = hit.GetComponent<EspecialConfig>();
-            damageOwner = damageOwnerLiver.owner;
-            damageID = damageOwnerLiver.ownerID;
-            damageOwnerColor = damageOwnerLiver.ownerDamageColor;
-            float damageFinal = Others.CalculeDamage(0, damageOwnerLiver.characterOwner.characterDamage, playerConfig.playerComponentes.currentCharacter.characterDefesa, damageOwnerLiver.isKiBlast);
+            EspecialConfig especialConfig = hit.GetComponent<EspecialConfig>();
+            damageOwner = especialConfig.owner;
+            damageID = especialConfig.ownerID;
+            damageOwnerColor = especialConfig.ownerDamageColor;
+            float damageFinal = Others.CalculeDamage(0, especialConfig.characterOwner.characterDamage, playerConfig.playerComponentes.currentCharacter.characterDefesa, especialConfig.isKiBlast);
             playerConfig.playerComponentes.Damage(damageFinal, damageOwner, damageID, damageOwnerColor, true);
             StaticComponents.instance.others.Explosion(hit.transform.position);
             Destroy(hit.transform.root.gameObject);

@@ -15,14 +15,14 @@ public class SetLayer : MonoBehaviour
         // on this object.
         if(!isText)
         {
-            TrailRenderer particle = GetComponent<TrailRenderer>();
-            particle.sortingLayerID = currentLayer;
-            particle.sortingOrder = currentLayer;
+            TrailRenderer trail = GetComponent<TrailRenderer>();
+            trail.sortingLayerID = currentLayer;
+            trail.sortingOrder = currentLayer;
         }else
         {
-            Renderer particle = GetComponent<Renderer>();
-            particle.sortingLayerID = currentLayer;
-            particle.sortingOrder = currentLayer;
+            Renderer renderer = GetComponent<Renderer>();
+            renderer.sortingLayerID = currentLayer;
+            renderer.sortingOrder = currentLayer;
         }
 	}
 }

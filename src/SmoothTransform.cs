@@ -58,7 +58,7 @@ public class SmoothTransform : uLink.MonoBehaviour
 
 
 
-	private bool isInitiaized;
+	private bool isInitialized;
 	private Vector3 prevPosition;
 	public bool isProxy;
 
@@ -71,7 +71,7 @@ public class SmoothTransform : uLink.MonoBehaviour
 		if (networkView.viewID == uLink.NetworkViewID.unassigned)
 			return;
 		
-		isInitiaized = true;
+		isInitialized = true;
 		if (networkView.isMine)
 		{
 			enabled = false;
@@ -156,7 +156,7 @@ public class SmoothTransform : uLink.MonoBehaviour
 	{
 		// The view ID may be assigned after Start ran, so initialization is retried once it
 		// appears.
-		if(!isInitiaized && networkView.viewID != uLink.NetworkViewID.unassigned){Start();return;}
+		if(!isInitialized && networkView.viewID != uLink.NetworkViewID.unassigned){Start();return;}
 		
 		// This is displacement per frame, not per second.
 		currentVelocity = transform.position - prevPosition;
