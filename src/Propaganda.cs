@@ -5,42 +5,37 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 public class Propaganda : MonoBehaviour, IRewardedVideoAdListener {
 
-	private const int AdInterstitial = 1;
-	private const int AdBanner = 4;
-	private const int AdBannerPlacement = 16;
-	private const int AdRewardedVideo = 128;
-
 	public string appKey = "YOUR_APPODEAL_APP_KEY";
 
 	PropagandaReward currentReward;
 	public void ShowInterstitialAds()
 	{
-		if(Appodeal.isLoaded(AdInterstitial))
-			Appodeal.show(AdInterstitial);
+		if(Appodeal.isLoaded(Appodeal.INTERSTITIAL))
+			Appodeal.show(Appodeal.INTERSTITIAL);
 	}
 
 	void Start () {
-		Appodeal.initialize(appKey, AdInterstitial | AdBanner | AdRewardedVideo);
-		Appodeal.show(AdBannerPlacement);
+		Appodeal.initialize(appKey, Appodeal.INTERSTITIAL | Appodeal.BANNER | Appodeal.REWARDED_VIDEO);
+		Appodeal.show(Appodeal.BANNER_TOP);
 		Appodeal.setRewardedVideoCallbacks(this);
 	}
 
 	public void IsShowBanner(bool arg)
 	{
 		if(arg)
-			Appodeal.show(AdBannerPlacement);
+			Appodeal.show(Appodeal.BANNER_TOP);
 		else if(!arg)
-			Appodeal.hide(AdBannerPlacement);
+			Appodeal.hide(Appodeal.BANNER_TOP);
 	}
 	public bool IsRewardLoaded()
 	{
-		return Appodeal.isLoaded(AdRewardedVideo);
+		return Appodeal.isLoaded(Appodeal.REWARDED_VIDEO);
 	}
 
 	public void ShowRewarded(PropagandaReward reward)
 	{
 		currentReward = reward;
-		Appodeal.show(AdRewardedVideo);
+		Appodeal.show(Appodeal.REWARDED_VIDEO);
 	}
 
 	public void onRewardedVideoLoaded()
