@@ -32,12 +32,12 @@ public class SmoothTransform : uLink.MonoBehaviour
 	private Vector3 currentVelocity = Vector3.zero;
 
 
-	public float SetLife{
+	public float SyncedLife{
 		set{if(value != playerComponents.GetLife()){playerComponents.UpdateLife(value);}}
 		get{return playerComponents.GetLife();}
 	}
 
-	public string SetAnimation{
+	public string SyncedAnimation{
 		set{if(playerComponents.GetAnimation()!=value){playerComponents.SetAnimation(value);}}
 		get{return playerComponents.GetAnimation();}
 	}
@@ -88,8 +88,8 @@ public class SmoothTransform : uLink.MonoBehaviour
 			stream.Write(transform.position);
 			stream.Write(currentVelocity);
 			stream.Write(scaleObj.localScale);
-			stream.Write(SetAnimation);
-			stream.Write(SetLife);
+			stream.Write(SyncedAnimation);
+			stream.Write(SyncedLife);
 			
 		}
 		else
@@ -99,8 +99,8 @@ public class SmoothTransform : uLink.MonoBehaviour
 			var vel = stream.Read<Vector3>();
 			var scale = stream.Read<Vector3>();
 			// Read order must match the write order in the branch above.
-			SetAnimation = stream.Read<string>();
-			SetLife = stream.Read<float>();
+			SyncedAnimation = stream.Read<string>();
+			SyncedLife = stream.Read<float>();
 			UpdateState(pos, vel, scale, info.timestamp);
 		}
 		}
